@@ -1,0 +1,135 @@
+using G90Pro.HID;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+
+namespace G90Pro.Cmd
+{
+    /// <summary>
+    /// Binding model for one macro entry; each setter raises PropertyChanged every time, including
+    /// for an unchanged value.
+    /// </summary>
+    public class GameMacro:INotifyPropertyChanged
+    {
+        private string macroName;
+        private int macroID;
+        /// <summary>
+        /// Delay, point and count are kept as text; no parsing or range check happens here, so any
+        /// string, null included, is accepted.
+        /// </summary>
+        private string macroDelay;
+        private string macroPoint;
+        private string macroCount;
+        private bool loadMacroType;
+        private GameMacroType myGameMacroTyoe;
+
+        public string MacroName
+        {
+            get
+            {
+                return macroName;
+            }
+            set
+            {
+
+                macroName = value;
+                OnPropertyChanged("MacroName");
+            }
+        }
+
+        public int MacroID
+        {
+            get
+            {
+                return macroID;
+            }
+            set
+            {
+                macroID = value;
+                OnPropertyChanged("MacroID");
+
+            }
+        }
+
+        public string MacroDelay
+        {
+            get
+            {
+                return macroDelay;
+            }
+            set
+            {
+                macroDelay = value;
+                OnPropertyChanged("MacroDelay");
+            }
+        }
+
+        public string MacroPoint
+        {
+            get
+            {
+                return macroPoint;
+            }
+            set
+            {
+                macroPoint = value;
+                OnPropertyChanged("MacroPoint");
+            }
+        }
+
+        public string MacroCount
+        {
+            get
+            {
+                return macroCount;
+            }
+            set
+            {
+                macroCount = value;
+                OnPropertyChanged("MacroCount");
+            }
+        }
+
+        public bool LoadMacroType
+        {
+            get
+            {
+                return loadMacroType;
+            }
+            set
+            {
+                loadMacroType = value;
+                OnPropertyChanged("LoadMacroType");
+            }
+
+        }
+
+        public GameMacroType MyGameMacroTyoe
+        {
+            get
+            {
+                return myGameMacroTyoe;
+            }
+            set
+            {
+                myGameMacroTyoe = value;
+                // The name raised must match the property spelling as it stands; renaming either
+                // side alone stops bound views updating.
+                OnPropertyChanged("MyGameMacroTyoe");
+            }
+
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            // With no handler attached the change is not announced.
+            if(PropertyChanged!=null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+    }
+}
