@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using G90Pro.MainTab;
-using G90Pro.SkinUserControl;
 using System.Windows.Controls;
 using System.Management;
 

@@ -1,5 +1,5 @@
 using G90Pro.Cmd;
-using SYRONOR;
+using G90Pro.Control;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -20,7 +20,7 @@ namespace G90Pro.CmdTab
         /// ClearIsEnable resets only the buttons in it, so a button left out can never be marked or
         /// cleared.
         /// </summary>
-        public List<IconButton> ListIcon = new List<IconButton>();
+        public List<SmallIconButton> ListIcon = new List<SmallIconButton>();
 
         /// <summary>
         ///  辅助类
@@ -156,7 +156,7 @@ namespace G90Pro.CmdTab
 
         private void bt_Left_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            var bt = sender as IconButton;
+            var bt = sender as SmallIconButton;
             // The old selection is looked up by the current KeyID, so it must be found before
             // KeyID is overwritten below.
             var old = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString(), 16) == G90Pro.子界面.ShowCmd.KeyID);

@@ -1,5 +1,5 @@
 using G90Pro.Cmd;
-using SYRONOR;
+using G90Pro.Control;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -19,7 +19,7 @@ namespace G90Pro.CmdTab
         /// Every selectable button on this panel. Bind and the click handler search it by Tag, and
         /// ClearIsEnable resets only the buttons in it.
         /// </summary>
-        public List<IconButton> ListIcon = new List<IconButton>();
+        public List<SmallIconButton> ListIcon = new List<SmallIconButton>();
 
         public HotSetting()
         {
@@ -158,7 +158,7 @@ namespace G90Pro.CmdTab
 
         private void bt_Left_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            var bt = sender as IconButton;
+            var bt = sender as SmallIconButton;
             foreach (var item in ListIcon)
             {
                 if (Convert.ToInt16(item.Tag.ToString(), 16) == G90Pro.子界面.ShowCmd.KeyID)

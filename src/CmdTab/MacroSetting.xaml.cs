@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using SYRONOR;
+using G90Pro.Control;
 using G90Pro.Cmd;
 using G90Pro.子界面;
 using G90Pro.MainTab;
@@ -21,7 +21,7 @@ namespace G90Pro.CmdTab
         /// <summary>
         /// One button per stored macro, rebuilt by LoadMacroName; each Tag holds the macro ID.
         /// </summary>
-        public List<SYRONOR.IconButton> ListIcon = new List<SYRONOR.IconButton>(); //宏列表集合
+        public List<SmallIconButton> ListIcon = new List<SmallIconButton>(); //宏列表集合
         public int KeyID;
         public int Byte1;
         public int Byte2;
@@ -59,7 +59,7 @@ namespace G90Pro.CmdTab
                 {
                     if (!m.IsNewMacro)
                     {
-                        IconButton bt = new IconButton();
+                        SmallIconButton bt = new SmallIconButton();
                         bt.ImageUp = new BitmapImage(new Uri(@"pack://application:,,,/Resources/macro_default@2x.png", UriKind.Absolute));
                         bt.ImageHover = new BitmapImage(new Uri(@"pack://application:,,,/Resources/macro_default_h@2x.png", UriKind.Absolute));
                         bt.ImageDown = new BitmapImage(new Uri(@"pack://application:,,,/Resources/macro_default_d@2x.png", UriKind.Absolute));
@@ -92,8 +92,8 @@ namespace G90Pro.CmdTab
             ClearIsEnable();
             // Checking a radio raises radMacro1_Checked, so this call also sets KeyID.
             GetMode(Key);
-            SYRONOR.IconButton icon = ListIcon.Find(
-              delegate(IconButton var)
+            SmallIconButton icon = ListIcon.Find(
+              delegate(SmallIconButton var)
               {
                   return Convert.ToInt16(var.Tag.ToString(), 16) == Byte1;
 
@@ -105,10 +105,10 @@ namespace G90Pro.CmdTab
 
         private void Macro_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            SYRONOR.IconButton btn = sender as SYRONOR.IconButton;
+            SmallIconButton btn = sender as SmallIconButton;
             ClearIsEnable();
-            SYRONOR.IconButton icon = ListIcon.Find(
-              delegate(IconButton var)
+            SmallIconButton icon = ListIcon.Find(
+              delegate(SmallIconButton var)
               {
                   // The button for the macro currently held in ShowCmd.Byte1 is re-enabled before
                   // the clicked one is disabled.
@@ -161,7 +161,7 @@ namespace G90Pro.CmdTab
         /// </summary>
         public void ClearIsEnable()
         {
-            foreach (IconButton i in ListIcon)
+            foreach (SmallIconButton i in ListIcon)
             {
                 if (!i.IsEnable)
                     i.IsEnable = true;

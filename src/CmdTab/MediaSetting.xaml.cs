@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using G90Pro.Cmd;
 using G90Pro.子界面;
-using SYRONOR;
+using G90Pro.Control;
 
 namespace G90Pro.CmdTab
 {
@@ -20,7 +20,7 @@ namespace G90Pro.CmdTab
         /// Fixed list of the twelve media buttons from the XAML. Each Tag is a hex key code from
         /// 0x10 to 0x1B.
         /// </summary>
-        public List<SYRONOR.IconButton> ListIcon = new List<SYRONOR.IconButton>();
+        public List<SmallIconButton> ListIcon = new List<SmallIconButton>();
         public MediaSetting()
         {
             InitializeComponent();
@@ -114,8 +114,8 @@ namespace G90Pro.CmdTab
         {
             ShowCmd.KeyID = MyKey;
             ClearIsEnable();
-            SYRONOR.IconButton icon = ListIcon.Find(
-              delegate(IconButton var)
+            SmallIconButton icon = ListIcon.Find(
+              delegate(SmallIconButton var)
               {
                   return Convert.ToInt16(var.Tag.ToString(), 16) == ShowCmd.KeyID;
 
@@ -126,11 +126,11 @@ namespace G90Pro.CmdTab
         }
         private void bt_Left_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            SYRONOR.IconButton btn = sender as SYRONOR.IconButton;
+            SmallIconButton btn = sender as SmallIconButton;
             // Finds the button of the current assignment before KeyID is overwritten below, so
             // that button can be re-enabled.
-            SYRONOR.IconButton icon = ListIcon.Find(
-              delegate(IconButton var)
+            SmallIconButton icon = ListIcon.Find(
+              delegate(SmallIconButton var)
               {
                   return Convert.ToInt16(var.Tag.ToString(), 16) == ShowCmd.KeyID;
 
@@ -168,7 +168,7 @@ namespace G90Pro.CmdTab
         /// </summary>
         public void ClearIsEnable()
         {
-            foreach (IconButton i in ListIcon)
+            foreach (SmallIconButton i in ListIcon)
             {
                 if (!i.IsEnable)
                     i.IsEnable = true;

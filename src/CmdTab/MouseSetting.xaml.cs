@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using G90Pro.Cmd;
 using G90Pro.子界面;
-using SYRONOR;
+using G90Pro.Control;
 
 namespace G90Pro.CmdTab
 {
@@ -20,7 +20,7 @@ namespace G90Pro.CmdTab
         /// bt_macro1 (Tag c9) is not added, so ClearIsEnable, Bind and the lookups here never
         /// change its enabled state through this list.
         /// </summary>
-        public List<SYRONOR.IconButton> ListIcon = new List<SYRONOR.IconButton>(); //IconButton 集合
+        public List<SmallIconButton> ListIcon = new List<SmallIconButton>(); //SmallIconButton 集合
 
 
 
@@ -123,8 +123,8 @@ namespace G90Pro.CmdTab
             // is hidden.
             ShowCmd.KeyID = MyKey;
             ClearIsEnable();
-            SYRONOR.IconButton icon = ListIcon.Find(
-              delegate(IconButton var)
+            SmallIconButton icon = ListIcon.Find(
+              delegate(SmallIconButton var)
               {
                   // Tags are hex, so "0e" matches 14. 0xC9 matches nothing in this list.
                   return Convert.ToInt16(var.Tag.ToString(), 16) == ShowCmd.KeyID;
@@ -137,7 +137,7 @@ namespace G90Pro.CmdTab
 
         private void bt_Left_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            SYRONOR.IconButton btn = sender as SYRONOR.IconButton;
+            SmallIconButton btn = sender as SmallIconButton;
             // Only the c9 button shows the mode radios; choosing any other button hides them.
             if (Convert.ToInt16(btn.Tag.ToString(), 16) == 0xc9)
             {
@@ -151,8 +151,8 @@ namespace G90Pro.CmdTab
             }
             // Finds the current assignment before KeyID is overwritten below, so that button can
             // be re-enabled.
-            SYRONOR.IconButton icon = ListIcon.Find(
-              delegate(IconButton var)
+            SmallIconButton icon = ListIcon.Find(
+              delegate(SmallIconButton var)
               {
                   return Convert.ToInt16(var.Tag.ToString(), 16) == ShowCmd.KeyID;
 
@@ -200,7 +200,7 @@ namespace G90Pro.CmdTab
 
         public void ClearIsEnable()
         {
-            foreach (IconButton i in ListIcon)
+            foreach (SmallIconButton i in ListIcon)
             {
                 if (!i.IsEnable)
                     i.IsEnable = true;

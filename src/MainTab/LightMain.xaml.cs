@@ -1,6 +1,5 @@
 using G90Pro.Cmd;
 using G90Pro.Help;
-using G90Pro.主界面类;
 using System.Windows.Controls;
 using System.Windows.Media;
 
