@@ -113,7 +113,7 @@ namespace G90Pro.Control
             }
         }
         private Thickness MyThickness;
-        public string Text
+        public virtual string Text
         {
             get
             {
