@@ -536,7 +536,7 @@ namespace G90Pro.Cmd
 					if (ListBoxItemPackList.Count > 56)
 					{
 						fz = ListBoxItemPackList.Count / 56;
-						fm = fz % 56 == 0 ? fz : fz + 1;
+						fm = ListBoxItemPackList.Count % 56 == 0 ? fz : fz + 1;
 					}
 					else
 						fm = 1;
@@ -757,7 +757,7 @@ namespace G90Pro.Cmd
 					if (ListBoxItemPackList.Count > 56)
 					{
 						fz = ListBoxItemPackList.Count / 56;
-						fm = fz % 56 == 0 ? fz : fz + 1;
+						fm = ListBoxItemPackList.Count % 56 == 0 ? fz : fz + 1;
 					}
 					else fm = 1;
 					byte[] myBytes = new byte[64];

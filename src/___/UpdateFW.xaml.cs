@@ -62,7 +62,7 @@ namespace G90Pro.子界面
         /// <summary>
         /// When endthreadMouse is false, "立即更新" starts the update and any other button text exits
         /// the driver. When it is true, the update view is prepared only if isMouseUpdate is set,
-        /// and no report is sent.
+        /// and HIDCommonClass then sends the file.
         /// </summary>
         private void btnOK_PreviewMouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
         {
@@ -112,6 +112,7 @@ namespace G90Pro.子界面
                     canvas1.Visibility = Visibility.Visible;
 
                     txt.Text = "请稍候，正在加载数据。";
+                    MainWindow.MyHID.StartFirmwareUpdate();
                 }
                 else
                 {
