@@ -432,6 +432,12 @@ namespace G90Pro
         /// </summary>
         public void MyHID_Init_event(DeviceState MyDevice, bool Bootloader)
         {
+            // The first search's result starts the update check (it reads what was found) and the news poll.
+            if (checkNews == null)
+            {
+                GetUPUserInfro();
+                CreateNewsThread();
+            }
             switch (MyDevice)
             {
                 case DeviceState.NoFind:
