@@ -91,7 +91,8 @@ namespace G90Pro.子界面
                         OutBuff[2] = 0x0a;
                         OutBuff[3] = 0x14;
 
-                        MainWindow.MyHID.SendToDevice64(OutBuff);
+                        if (!MainWindow.MyHID.SendToDevice64(OutBuff))
+                            Dispatcher.Invoke(new Action(Error));
                     });
                     t1.Start();
                 }
