@@ -36,7 +36,7 @@ namespace G90Pro.子界面
                 };
                 lsitDevice.Add(device);
             }
-            // With no view or template set, each row shows Device.ToString, which is its Name.
+            // The list's GridView shows one column for each member set here.
             gridList.ItemsSource = lsitDevice;
         }
 
