@@ -84,7 +84,7 @@ namespace G90Pro.CmdTab
 
         /// <summary>
         /// Key selects the repeat-mode radio and MyKey is the macro ID shown as the disabled
-        /// button. Tags are read as hex, so "1a" matches 26.
+        /// button, matched against the decimal MacroID in each Tag.
         /// </summary>
         public void Bind(int Key, int MyKey)
         {
@@ -95,7 +95,7 @@ namespace G90Pro.CmdTab
             SmallIconButton icon = ListIcon.Find(
               delegate(SmallIconButton var)
               {
-                  return Convert.ToInt16(var.Tag.ToString(), 16) == Byte1;
+                  return Convert.ToInt16(var.Tag.ToString()) == Byte1;
 
               }
               );
@@ -112,7 +112,7 @@ namespace G90Pro.CmdTab
               {
                   // The button for the macro currently held in ShowCmd.Byte1 is re-enabled before
                   // the clicked one is disabled.
-                  return Convert.ToInt16(var.Tag.ToString(), 16) == G90Pro.子界面.ShowCmd.Byte1;
+                  return Convert.ToInt16(var.Tag.ToString()) == G90Pro.子界面.ShowCmd.Byte1;
 
               }
               );

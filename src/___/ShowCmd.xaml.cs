@@ -230,8 +230,8 @@ namespace G90Pro.子界面
 
             else
             {
-                _MyKey.KeyID = (byte)KeyID;
                 _MyKey.Byte1 = (byte)Byte1;
+                _MyKey.KeyID = (byte)KeyID;
             }
             Close();
         }
