@@ -698,6 +698,11 @@ namespace G90Pro.Cmd
                 case 165:
                     m_KeyType = KeySetting.KeyType.热键功能;
                     break;
+                // Page down and page up, on the accessory panel.
+                case 166:
+                case 167:
+                    m_KeyType = KeySetting.KeyType.附件功能;
+                    break;
                 case 200:
                     m_KeyType = KeySetting.KeyType.鼠标功能;
                     break;
@@ -914,7 +919,7 @@ namespace G90Pro.Cmd
                     m_KeyType = KeySetting.KeyType.附件功能;
                     break;
                 // Codes with no case open the keyboard panel, the same as 0. These include 1 to
-                // 143, 151, 153, 166 to 175, 203 to 207, 221 to 223 and 244 to 255.
+                // 143, 151, 153, 168 to 175, 203 to 207, 221 to 223 and 244 to 255.
                 default:
                     m_KeyType = KeySetting.KeyType.键盘命令;
                     break;

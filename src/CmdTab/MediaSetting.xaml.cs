@@ -18,7 +18,7 @@ namespace G90Pro.CmdTab
     {
         /// <summary>
         /// Fixed list of the twelve media buttons from the XAML. Each Tag is a hex key code from
-        /// 0x10 to 0x1B.
+        /// 0x90 to 0x96 or 0xA0 to 0xA4.
         /// </summary>
         public List<SmallIconButton> ListIcon = new List<SmallIconButton>();
         public MediaSetting()
@@ -108,7 +108,7 @@ namespace G90Pro.CmdTab
         }
         /// <summary>
         /// Writes the shared ShowCmd.KeyID, then disables the button whose Tag equals it. A code
-        /// outside 0x10 to 0x1B leaves every media button enabled.
+        /// outside those ranges leaves every media button enabled.
         /// </summary>
         public void Bind(int MyKey)
         {
@@ -143,7 +143,7 @@ namespace G90Pro.CmdTab
             if (btn != null)
             {
                 btn.IsEnable = false;
-                // The Tag is hex, so "1a" gives 0x1A = 26.
+                // The Tag is hex, so "a4" gives 0xA4 = 164.
                 ShowCmd.KeyID = Convert.ToByte(btn.Tag.ToString(), 16);
                 // A media key uses KeyID alone. The four extra bytes are cleared so values from a
                 // previous assignment are not kept.

@@ -126,7 +126,7 @@ namespace G90Pro.CmdTab
             SmallIconButton icon = ListIcon.Find(
               delegate(SmallIconButton var)
               {
-                  // Tags are hex, so "0e" matches 14. 0xC9 matches nothing in this list.
+                  // Tags are hex, so "c1" matches 193. 0xC9 matches nothing in this list.
                   return Convert.ToInt16(var.Tag.ToString(), 16) == ShowCmd.KeyID;
 
               }
@@ -165,7 +165,7 @@ namespace G90Pro.CmdTab
             if (btn != null)
             {
                 btn.IsEnable = false;
-                // Tag "0e" gives 0x0E = 14.
+                // Tag "c1" gives 0xC1 = 193.
                 ShowCmd.KeyID = Convert.ToByte(btn.Tag.ToString(), 16);
                 // Plain mouse functions use KeyID alone and clear all four extra bytes. For c9,
                 // only Byte1 is set to the checked mode, and Byte2 to Byte4 keep their values.
