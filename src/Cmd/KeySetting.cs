@@ -70,6 +70,7 @@ namespace G90Pro.Cmd
                     Byte3 = temp[2];
                     Byte4 = temp[3];
                 }
+                this.OnPropertyChanged("KeyID");
             }
         }
 

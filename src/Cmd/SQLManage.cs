@@ -1301,75 +1301,75 @@ namespace G90Pro.Cmd
             // the same columns. Convert.ToByte throws for stored values above 255.
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["LeftKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["LeftByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["LeftByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["LeftByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["LeftByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["LeftByte4"]),
+                KeyIndex = 1, DefaultID = 0xB0, KeyID = Convert.ToByte(dt.Rows[0]["LeftKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["RightKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["RightByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["RightByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["RightByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["RightByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["RightByte4"]),
+                KeyIndex = 2, DefaultID = 0xB1, KeyID = Convert.ToByte(dt.Rows[0]["RightKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["MidKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["MidByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["MidByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["MidByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["MidByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["MidByte4"]),
+                KeyIndex = 3, DefaultID = 0xB2, KeyID = Convert.ToByte(dt.Rows[0]["MidKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["ForwardKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["ForwardByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["ForwardByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["ForwardByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["ForwardByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["ForwardByte4"]),
+                KeyIndex = 4, DefaultID = 0xB3, KeyID = Convert.ToByte(dt.Rows[0]["ForwardKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["BackKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["BackByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["BackByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["BackByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["BackByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["BackByte4"]),
+                KeyIndex = 5, DefaultID = 0xB4, KeyID = Convert.ToByte(dt.Rows[0]["BackKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["IncreaseKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["IncreaseByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["IncreaseByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["IncreaseByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["IncreaseByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["IncreaseByte4"]),
+                KeyIndex = 6, DefaultID = 0xB5, KeyID = Convert.ToByte(dt.Rows[0]["IncreaseKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["ReduceKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["ReduceByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["ReduceByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["ReduceByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["ReduceByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["ReduceByte4"]),
+                KeyIndex = 7, DefaultID = 0xB6, KeyID = Convert.ToByte(dt.Rows[0]["ReduceKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["RollerUpKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["RollerUpByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["RollerUpByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["RollerUpByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["RollerUpByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["RollerUpByte4"]),
+                KeyIndex = 8, DefaultID = 0xBC, KeyID = Convert.ToByte(dt.Rows[0]["RollerUpKey"])
             });
             MyDirEntity.Key_List.Add(new KeySetting()
             {
-                KeyID = Convert.ToByte(dt.Rows[0]["RollerDownKey"]),
                 Byte1 = Convert.ToByte(dt.Rows[0]["RollerDownByte1"]),
                 Byte2 = Convert.ToByte(dt.Rows[0]["RollerDownByte2"]),
                 Byte3 = Convert.ToByte(dt.Rows[0]["RollerDownByte3"]),
-                Byte4 = Convert.ToByte(dt.Rows[0]["RollerDownByte4"])
+                Byte4 = Convert.ToByte(dt.Rows[0]["RollerDownByte4"]),
+                KeyIndex = 9, DefaultID = 0xBB, KeyID = Convert.ToByte(dt.Rows[0]["RollerDownKey"])
             });
             // The whole entity is serialized, lighting and macros included. The file is written
             // without any header, so its first bytes are the GZip signature.
