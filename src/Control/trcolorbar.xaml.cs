@@ -57,6 +57,7 @@ namespace G90Pro.Control
             set
             {
                 trText = value;
+                OnPropertyChanged("TrText");
             }
         }
 

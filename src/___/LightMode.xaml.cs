@@ -36,7 +36,7 @@ namespace G90Pro.子界面
 
         /// <summary>
         /// Each label reads a fixed index of the current language list, so the list must hold at
-        /// least 104 entries.
+        /// least 135 entries.
         /// </summary>
         public void FontTextSetting()
         {
@@ -58,6 +58,8 @@ namespace G90Pro.子界面
             lablv3.Text = MyXml.liCurrentLan[99];
             lablv4.Text = MyXml.liCurrentLan[100];
             lablv5.Text = MyXml.liCurrentLan[101];
+            btnReset.Text = MyXml.liCurrentLan[134];
+            btnSave.Text = MyXml.liCurrentLan[120];
         }
 
         //加载字体样式和大小
