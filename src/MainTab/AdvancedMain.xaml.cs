@@ -15,9 +15,9 @@ namespace G90Pro.MainTab
     {
         /// <summary>
         /// Replaced by MyMain_AdvancedSetting_event. Each dialog gets whichever instance is current
-        /// when it opens.
+        /// when it opens. Until then a blank light setting lets ApplyAdvanced send the DPI report.
         /// </summary>
-        public DriverEntity MyDriverEntity = new DriverEntity();
+        public DriverEntity MyDriverEntity = new DriverEntity { Light_Setting = new LightSetting { ColorBuff = new byte[21] } };
         public AdvancedMain()
         {
             InitializeComponent();
