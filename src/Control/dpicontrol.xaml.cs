@@ -210,12 +210,13 @@ namespace G90Pro.Control
             }
         }
         /// <summary>
-        /// The slider coerces values outside 1 to 10; a changed value is stored into the current
-        /// level through slider1_ValueChanged.
+        /// A stored 0 is position 10, as DPISetting reads it; the slider coerces other values
+        /// outside 1 to 10. A changed value is stored into the current level through
+        /// slider1_ValueChanged.
         /// </summary>
         public void SetSlider(int value)
         {
-            slider1.Value =value;
+            slider1.Value = value == 0 ? 10 : value;
         }
         /// <summary>
         /// Runs only when the value changes.

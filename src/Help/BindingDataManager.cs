@@ -52,7 +52,7 @@ namespace G90Pro.Help
     {
         /// <summary>
         /// Maps a DPI level index to its label text, for example 4 gives "1000". Null gives null,
-        /// and non-numeric or unlisted values, including 1, give an empty string.
+        /// and non-numeric or unlisted values give an empty string.
         /// </summary>
         public object Convert(object value, Type targettype, object obj, System.Globalization.CultureInfo culture)
         {
@@ -65,6 +65,9 @@ namespace G90Pro.Help
                 {
                     case 10:
                         Str = "4000";
+                        break;
+                    case 1:
+                        Str = "250";
                         break;
                     case 2:
                         Str = "500";
