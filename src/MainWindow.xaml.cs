@@ -1820,7 +1820,7 @@ namespace G90Pro
             MyDirEntity.CurrentDPILv = 0x01;
             MyDirEntity.DPISwitch = 0x0F;
 
-            MyDirEntity.ReportRate = 0x01;
+            MyDirEntity.ReportRate = 250;
             MyDirEntity.DoubleClick = 0x226;
             MyDirEntity.WheelSpeed = 0x03;
             MyDirEntity.WheelPage = 0x00;

@@ -1412,7 +1412,7 @@ namespace G90Pro.Cmd
             MyDirEntity.DPI4_X = 8;
             MyDirEntity.CurrentDPILv = 1;
             MyDirEntity.DPISwitch = 15;
-            MyDirEntity.ReportRate = 1;
+            MyDirEntity.ReportRate = 250;
             MyDirEntity.DoubleClick = 550;
             MyDirEntity.WheelSpeed = 3;
             MyDirEntity.WheelPage = 0;
