@@ -1243,7 +1243,7 @@ namespace G90Pro.Cmd
             SQLiteParameter[] sp = new SQLiteParameter[]
                                        {
                                         new SQLiteParameter("@IsChooseLink",DbType.Boolean),
-                                        new SQLiteParameter("@linkName",DbType.String),
+                                        new SQLiteParameter("@LinkName",DbType.String),
                                         new SQLiteParameter("@PID",DbType.Int16),
                                         new SQLiteParameter("@ProfileName",DbType.String),
                                        };
