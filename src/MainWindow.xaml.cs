@@ -216,7 +216,8 @@ namespace G90Pro
         #region 创建获取HID线程
         /// <summary>
         /// Handlers are attached before the device search starts. The language list is loaded
-        /// before Fonts reads MyXml.liCurrentLan.
+        /// before Fonts reads MyXml.liCurrentLan. Config needs SqlPath from InitFileDir, and it
+        /// starts the device search once it has set the mouse's VID and PID.
         /// </summary>
         public void FindHID()
         {
@@ -224,11 +225,11 @@ namespace G90Pro
 
             Myxml.InitFileDir();
 
+            Config();
+
             Myxml.GetLanguageList();
 
             CreateGetProfileThread();
-
-            CreateGetHIDThread();
 
             CreateGetAccountThread();
 
@@ -316,6 +317,8 @@ namespace G90Pro
                     GetIcon(myConfig);
 
                     GetVID(myConfig);
+
+                    CreateGetHIDThread();
 
                     GetKey(myConfig);
 
@@ -447,6 +450,7 @@ namespace G90Pro
                             MacroMain.MarcoNames.Clear();
                             MacroMain.TempGameMacro.Clear();
                             Cmd.GetMacro(MyHID);
+                            TimeEvent();
                             CheckPage();
                         }
 
@@ -1145,6 +1149,9 @@ namespace G90Pro
                 OutBuffClass.Apply(tempData, MyHID);
                 Thread.Sleep(200);
                 Cmd.ApplyMacro(macrolist);
+                // ApplyMacro reads the mouse back only after sending macros; with none, read it
+                // here, so that the pages and MyDirEntity hold the profile switched to.
+                if (macrolist.Count == 0) Cmd.GetMacro(MyHID);
 
                 // WheelPage 1 means page scrolling and any other value means line scrolling.
                 // MouseSpeedaccuracy 0 turns precision off and any other value turns it on.
