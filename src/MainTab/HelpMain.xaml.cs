@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using BrivoLor;
 using System.IO.Ports;
 using System.IO;
+using System.Diagnostics;
 using Path = System.IO.Path;
 
 
@@ -27,18 +28,36 @@ namespace G90Pro.MainTab
             
         }
 
+        /// <summary>
+        /// Runs each time the Help tab is shown: the mouse's firmware version as UpdateFW shows
+        /// it, one hex digit a part (0x11 gives V1.1).
+        /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            FwVer.Text = "V" + string.Join(".", MainWindow.MyHID.FWver.ToString("X2").ToCharArray());
         }
 
+        /// <summary>
+        /// Saves a copy of the help file into a folder the user picks.
+        /// </summary>
         private void btnDownDir_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            string help = GetHelpFile(HelpPdf);
+            if (help.Length == 0) return;
+            FolderBrowserDialog dir = new FolderBrowserDialog();
+            if (dir.ShowDialog() == DialogResult.OK)
+                File.Copy(help, Path.Combine(dir.SelectedPath, Path.GetFileName(help)), true);
         }
 
 
+        /// <summary>
+        /// Opens the help file in the program Windows has for PDF files.
+        /// </summary>
         private void btnHelp_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            
+            string help = GetHelpFile(HelpPdf);
+            if (help.Length > 0)
+                Process.Start(help);
         }
 
         /// <summary>
