@@ -514,8 +514,8 @@ namespace G90Pro.Cmd
         public static byte[] Changecode(string text)
         {
             // Each character becomes its UTF-16 code unit, high byte first, in a fixed 30-byte
-            // buffer, so up to 15 characters fit. A longer trimmed text throws
-            // IndexOutOfRangeException, and null text throws at Trim. Unused bytes stay 0.
+            // buffer, so up to 15 characters fit and a longer trimmed text is cut there; null
+            // text throws at Trim. Unused bytes stay 0.
             // Example: "A1" gives 00 41 00 31.
             byte[] Array = new byte[30];
             //清除多余的空格  
@@ -523,7 +523,7 @@ namespace G90Pro.Cmd
             string temp2 = "";
             if (!string.IsNullOrEmpty(Value))
             {
-                for (int i = 0; i < Value.Length; i++)
+                for (int i = 0; i < Value.Length && i < 15; i++)
                 {
                     //字符通过编码值转为两个字节
                     int c = Value[i];

@@ -530,7 +530,7 @@ namespace G90Pro.Cmd
                             KeyValue = Convert.ToByte(item.SelectSingleNode("KeyValue").InnerText),
                             MyContent = item.SelectSingleNode("Content").InnerText,
                             Num = Convert.ToInt16(item.SelectSingleNode("ID").InnerText),
-                            Delay = Convert.ToInt16(item.SelectSingleNode("Delay").InnerText),
+                            Delay = Convert.ToInt32(item.SelectSingleNode("Delay").InnerText),
                             PointX = Convert.ToInt16(item.SelectSingleNode("PointX").InnerText),
                             PointY = Convert.ToInt16(item.SelectSingleNode("PointY").InnerText)
                         });

@@ -773,7 +773,7 @@ namespace G90Pro.Cmd
 						myBytes[6] = 56;
 						for (int a = 0; a < myBytes[6]; a++)
 						{
-							myBytes[a + 7] = Convert.ToByte(ListBoxItemPackList[offset]);
+							myBytes[a + 7] = (byte)Convert.ToInt16(ListBoxItemPackList[offset]);
 							offset++;
 						}
 					}
@@ -786,7 +786,7 @@ namespace G90Pro.Cmd
 						{
 							for (int a = 0; a < myBytes[6]; a++)
 							{
-								myBytes[a + 7] = Convert.ToByte(ListBoxItemPackList[offset]);
+								myBytes[a + 7] = (byte)Convert.ToInt16(ListBoxItemPackList[offset]);
 								offset++;
 							}
 						}
