@@ -1703,13 +1703,15 @@ namespace G90Pro.MainTab
         }
 
         /// <summary>
-        /// Return finishes an inline rename. TempTxtEdit and TempImgbuttonEdit must already be set.
-        /// EnterUpdateName makes the NoMsg reply use TempMacroName.
+        /// Return finishes an inline rename, which btnMacroNameEdit started by setting TempTxtEdit,
+        /// TempImgbuttonEdit and IsEditMacroName. EnterUpdateName makes the NoMsg reply use
+        /// TempMacroName.
         /// </summary>
         private void MyMacroNameList_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
+            if (e.Key == Key.Return && IsEditMacroName)
             {
+                IsEditMacroName = false;
                 TempTxtEdit.Visibility = Visibility.Hidden;
                 TempImgbuttonEdit.Visibility = Visibility.Visible;
                 if (TempMacroName != null)
@@ -1721,6 +1723,42 @@ namespace G90Pro.MainTab
                         ApplyMacro(TempMacroName, OutBuffClass.MsgType.NoMsg);
                 }
             }
+        }
+
+        /// <summary>
+        /// The edit button of a row of the name list opens the row's box for a rename in place. Only
+        /// the selected macro is renamed (a press on another row selects it first), because Return
+        /// sends it with the steps shown. Recording stops first, as for the rename dialog.
+        /// </summary>
+        private void btnMacroNameEdit_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Grid row = (Grid)((FrameworkElement)sender).Parent;
+            if (IsEditMacroName || row.DataContext != MyMacroNameList.SelectedItem) return;
+            if (btnStart.StartButton || btnInsert.StartButton)
+                btnStop_PreviewMouseLeftButtonUp(null, null);
+
+            TempMacroName = row.DataContext as Macro;
+            TempImgbuttonEdit = (BrivoLor.imageButton)sender;
+            TempTxtEdit = (System.Windows.Controls.TextBox)row.FindName("txtMacroNameEdit");
+            TempTxtEdit.Text = TempMacroName.MacroName;
+            TempImgbuttonEdit.Visibility = Visibility.Hidden;
+            TempTxtEdit.Visibility = Visibility.Visible;
+            IsEditMacroName = true;
+            TempTxtEdit.Focus();
+            TempTxtEdit.SelectAll();
+            // The press stops here, so that the row doesn't take the focus back from the box.
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Leaving the box without Return ends the rename and keeps the old name.
+        /// </summary>
+        private void txtMacroNameEdit_LostFocus(object sender, RoutedEventArgs e)
+        {
+            if (!IsEditMacroName || sender != TempTxtEdit) return;
+            TempTxtEdit.Visibility = Visibility.Hidden;
+            TempImgbuttonEdit.Visibility = Visibility.Visible;
+            IsEditMacroName = false;
         }
 
         /// <summary>
