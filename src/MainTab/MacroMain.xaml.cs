@@ -531,7 +531,8 @@ namespace G90Pro.MainTab
         /// <summary>
         /// Sets the delay of the previous step to the time until this step, so a step's Delay is
         /// the wait that follows it. The first call only starts the clock. Passing null closes the
-        /// last step's delay and keeps TempLayerItem unchanged.
+        /// last step's delay and ends the recording, so a later null (Apply, another Stop) changes
+        /// nothing.
         /// </summary>
         public void CompDelay(LayerItem item)
         {
@@ -549,8 +550,7 @@ namespace G90Pro.MainTab
                 else
                     TempLayerItem.Delay = ComDelayTime;
 
-                if (item != null)
-                    TempLayerItem = item;
+                TempLayerItem = item;
 
                 CurrentDelay = DateTime.Now;
             }
@@ -786,6 +786,7 @@ namespace G90Pro.MainTab
             btnStart.StartButton = false;
             btnInsert.StartButton = false;
             btnStop.StartButton = true;
+            btnStart.IsEnable = true;
             btnInsert.IsEnable = true;
             btnDel.IsEnable = true;
             btnItemUp.IsEnable = true;
@@ -886,12 +887,12 @@ namespace G90Pro.MainTab
         }
 
         /// <summary>
-        /// Insert mode adds new steps before the selected step, or at 0 when the list is empty.
+        /// Insert mode adds new steps before the selected step, or at 0 when none is selected.
         /// Unlike Start, it keeps the existing steps and the count.
         /// </summary>
         private void imageButton_PreviewMouseLeftButtonUp_1(object sender, MouseButtonEventArgs e)
         {
-            if (MyMacroDataList.SelectedItems == null || MyMacroDataList.Items.Count == 0)
+            if (MyMacroDataList.SelectedItem == null || MyMacroDataList.Items.Count == 0)
             {
                 InsertMacroIndex = 0;
             }

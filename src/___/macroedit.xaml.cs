@@ -334,8 +334,8 @@ namespace G90Pro.子界面
         private void txtKey_GotFocus(object sender, RoutedEventArgs e)
         {
             
-            // The global hook is active only while txtKey has focus in keyboard mode, and
-            // LostFocus removes it.
+            // The global hook is active only while txtKey has focus in keyboard mode: LostFocus
+            // and the window's closing remove it.
             if(cmdType.SelectedIndex==0)_keyboardHook.InstallHook(new KeyboardHookLib.ProcessKeyHandle(OnKeyPress));
            
         }
@@ -385,6 +385,11 @@ namespace G90Pro.子界面
             // The window has no border (WindowStyle None), so it is moved by dragging anywhere on
             // it.
             DragMove();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            if (_keyboardHook != null) _keyboardHook.UninstallHook();
         }
 
         private void btnCancel_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
