@@ -70,6 +70,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AKeyBoundToAGameMacroTakesTheBytesOfItsChangedType()
+        {
+            // Bound as 普通压枪 (240), the macro becomes 计数压枪 with a count of 300: the key sent
+            // must say 243 and carry the count, high byte then low.
+            var en = new DriverEntity { Light_Setting = new LightSetting { ColorBuff = new byte[21] } };
+            en.Key_List.Add(Key(0xC9, 240, 3));
+            var gm = new GameMacro { MacroID = 3, MacroCount = "300", MyGameMacroTyoe = GameMacroType.计数压枪 };
+            var hid = new RecordingHid();
+
+            gm.BindKey(en.Key_List[0]);
+            OutBuffClass.Apply(en, hid);
+
+            Assert.Equal(new byte[] { 0xC9, 243, 3, 1, 44 }, hid.Sent[1].Skip(7).Take(5));
+            gm.MyGameMacroTyoe = GameMacroType.普通压枪;
+            gm.BindKey(en.Key_List[0]);
+            Assert.Equal((240, 3), (en.Key_List[0].Byte1, en.Key_List[0].Byte2));
+        }
+
+        [Fact]
         public void KeyCodesBecomeDeviceCodesAndBack()
         {
             // Letters, digits, F-keys and the rest become the device's codes: A 0x04, 1 0x1E,

@@ -1,4 +1,5 @@
 using G90Pro.HID;
+using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -118,6 +119,23 @@ namespace G90Pro.Cmd
                 OnPropertyChanged("MyGameMacroTyoe");
             }
 
+        }
+
+        /// <summary>
+        /// The bytes of a key bound to this macro (KeyID 201): Byte1 240 for 普通压枪, else 243 with
+        /// MacroCount as two bytes, high then low (300 gives Byte3 1 and Byte4 44); Byte2 its ID.
+        /// </summary>
+        public void BindKey(KeySetting key)
+        {
+            key.Byte2 = (byte)MacroID;
+            if (MyGameMacroTyoe == GameMacroType.普通压枪)
+                key.Byte1 = 240;
+            else
+            {
+                key.Byte1 = 243;
+                key.Byte3 = (byte)(Convert.ToInt16(MacroCount) >> 8);
+                key.Byte4 = (byte)(Convert.ToInt16(MacroCount));
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

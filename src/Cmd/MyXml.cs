@@ -510,7 +510,7 @@ namespace G90Pro.Cmd
                 Macro m = new Macro()
                 {
                     Number = Convert.ToInt16(nodeMarco.SelectSingleNode("Number").InnerText),
-                    MacroID = AddMacroID(),
+                    MacroID = MacroMain.AddMacroID(),
                     MacroName = nodeMarco.SelectSingleNode("MacroName").InnerText,
                     DelayType = nodeMarco.SelectSingleNode("DelayType").InnerText == "0" ? false : true,
                     IsNewMacro = nodeMarco.SelectSingleNode("IsNewMacro").InnerText == "0" ? false : true

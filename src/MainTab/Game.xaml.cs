@@ -134,14 +134,19 @@ namespace G90Pro.MainTab
             if (gm == null || !SQLManage.UpdateGameMacro(MainWindow.CurrentProfile, gm)) return;
             GameMacroList[GameMacroList.IndexOf(old)] = gm;
             lstGame.SelectedItem = gm;
-            // A key already bound to it gets the new macro with the main window's OK.
-            if (BoundKeys(gm).Length > 0)
+            // A key already bound to it takes the new macro's bytes now and gets the macro with
+            // the main window's OK.
+            KeySetting[] keys = BoundKeys(gm);
+            foreach (KeySetting item in keys)
+                gm.BindKey(item);
+            if (keys.Length > 0)
                 OutBuffClass.IsGameMacro = true;
         }
 
         /// <summary>
-        /// Keys bound to the deleted macro go back to their default function, as MacroMain does
-        /// for a deleted macro, and are sent and saved at once.
+        /// The macro is deleted on the mouse too, as a replaced macro is. Keys bound to it go back to
+        /// their default function, as MacroMain does for a deleted macro, and are sent and saved at
+        /// once.
         /// </summary>
         private void btnDel_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -149,6 +154,7 @@ namespace G90Pro.MainTab
             GameMacro gm = lstGame.SelectedItem as GameMacro;
             if (gm == null || !SQLManage.DelGameMacro(MainWindow.CurrentProfile, gm)) return;
             GameMacroList.Remove(gm);
+            new OutBuffClass().DelMacroNoDefault(gm.MacroID, MainWindow.MyHID);
             KeySetting[] keys = BoundKeys(gm);
             foreach (KeySetting item in keys)
             {

@@ -371,8 +371,9 @@ namespace G90Pro.MainTab
         }
 
         /// <summary>
-        /// Returns the lowest MacroID from 1 to 100 not used by any macro. If every value is taken,
-        /// ID keeps its starting value of 1.
+        /// Returns the lowest MacroID from 1 to 100 not used by any macro or game macro of the
+        /// profile (it reaches the mouse under its ID only when a key uses it). If every value is
+        /// taken, ID keeps its starting value of 1.
         /// </summary>
         public int AddMacroID()
         {
@@ -380,7 +381,7 @@ namespace G90Pro.MainTab
             bool YesNo = true;
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                YesNo = !Game.GameMacroList.Any(g => g.MacroID == i);
                 foreach (Macro item in MarcoNames)
                 {
                     if (i == item.MacroID)

@@ -238,27 +238,12 @@ namespace G90Pro.子界面
 
         public void SendGameMacro()
         {
-            // Byte1 must equal a MacroID in GameMacroList. IsGameMacro is set on both branches
-            // below.
+            // Byte1 must equal a MacroID in GameMacroList.
             var temp = MainTab.Game.GameMacroList.ToList().Find(var => var.MacroID == Byte1);
             OutBuffClass.IsGameMacro = true;
 
-            if (temp.MyGameMacroTyoe == HID.GameMacroType.普通压枪)
-            {
-                _MyKey.Byte1 = 240;
-                _MyKey.Byte2 = (byte)temp.MacroID;
-                _MyKey.KeyID = 201;
-            }
-            else
-            {
-                // Other recoil macros also carry MacroCount as two bytes, high then low: 300 gives
-                // Byte3 1 and Byte4 44.
-                _MyKey.Byte1 = 243;
-                _MyKey.Byte2 = (byte)temp.MacroID;
-                _MyKey.KeyID = 201;
-                _MyKey.Byte3 = (byte)(Convert.ToInt16(temp.MacroCount) >> 8);
-                _MyKey.Byte4 = (byte)(Convert.ToInt16(temp.MacroCount));
-            }
+            temp.BindKey(_MyKey);
+            _MyKey.KeyID = 201;
         }
 
         public void SendExitGameMacro()
