@@ -181,6 +181,19 @@ namespace Tests
         }
 
         [Fact]
+        public void DeviceChangeBeforeTheSearchIsSetUpSearchesNothing()
+        {
+            var hid = new RecordingHid();
+            var init = new List<DeviceState>();
+            hid.Init_event += (state, boot) => init.Add(state);
+
+            hid.OnDeviceChange(System.Windows.Forms.Message.Create(IntPtr.Zero, 537, (IntPtr)0x8000, IntPtr.Zero));
+            System.Threading.Thread.Sleep(2000);
+
+            Assert.Empty(init);
+        }
+
+        [Fact]
         public void SettingsGoOutAsTwoPacketsAndTheRateAsItsLowByte()
         {
             var hid = new RecordingHid();

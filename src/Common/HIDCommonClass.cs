@@ -153,10 +153,11 @@ namespace Common
 
         /// <summary>
         /// WM_DEVICECHANGE: on arrival, removal or a changed device tree the search runs again,
-        /// after a short wait so HidSharp's own list has caught up.
+        /// after a short wait so HidSharp's own list has caught up; none before ExitfindMyDeviceMouse.
         /// </summary>
         public void OnDeviceChange(System.Windows.Forms.Message m)
         {
+            if (uiContext == null) return;
             int change = m.WParam.ToInt32();
             if (change == DBT_DEVICEARRIVAL || change == DBT_DEVICEREMOVECOMPLETE || change == DBT_DEVNODES_CHANGED)
             {
