@@ -170,8 +170,8 @@ namespace Common
         }
 
         /// <summary>
-        /// Opens the mouse's interfaces and starts the reader; only a change of what is found
-        /// raises Init_event.
+        /// Opens the mouse's interfaces and starts the reader; only a change of what is found, or
+        /// an open that failed, raises Init_event again.
         /// </summary>
         void Search()
         {
@@ -186,12 +186,12 @@ namespace Common
                 }
                 string paths = (cfg == null ? "" : cfg.DevicePath) + "|" + (raw == null ? "" : raw.DevicePath);
                 if (paths == foundPaths) return;
-                foundPaths = paths;
 
                 CloseStreams();
                 HidStream stream;
                 if (cfg != null && cfg.TryOpen(out stream)) cfgStream = stream;
                 if (raw != null && raw.TryOpen(out stream)) rawStream = stream;
+                foundPaths = (cfg != null && cfgStream == null) || (raw != null && rawStream == null) ? null : paths;
                 if (cfgStream != null)
                 {
                     HidStream reading = cfgStream;
@@ -201,7 +201,7 @@ namespace Common
                     reader.Start();
                 }
 
-                DeviceState state = cfgStream != null ? DeviceState.FindEnd : rawStream != null ? DeviceState.UpFW : DeviceState.NoFind;
+                DeviceState state = cfg != null ? DeviceState.FindEnd : raw != null ? DeviceState.UpFW : DeviceState.NoFind;
                 SetDeviceState(state, state == DeviceState.NoFind ? 0 : (cfg ?? raw).ReleaseNumberBcd);
                 if (state == DeviceState.UpFW && uiContext != null)
                     uiContext.Post(_ => StartFirmwareUpdate(), null);
