@@ -1764,6 +1764,7 @@ namespace G90Pro
                             DefaultKey();
                             DefualtLight();
                             OutBuffClass.Apply(MyDirEntity, MyHID);
+                            MouseLight.MyMain_LightSetting_event(MyDirEntity);
                             SQLManage.SaveData(MyDirEntity, SQLManage.SaveType.All, CurrentProfile);
                             DefaultSystemSetting();
                         }
