@@ -153,10 +153,11 @@ namespace Common
 
         /// <summary>
         /// WM_DEVICECHANGE: on arrival, removal or a changed device tree the search runs again,
-        /// after a short wait so HidSharp's own list has caught up.
+        /// after a short wait so HidSharp's own list has caught up; none before ExitfindMyDeviceMouse.
         /// </summary>
         public void OnDeviceChange(System.Windows.Forms.Message m)
         {
+            if (uiContext == null) return;
             int change = m.WParam.ToInt32();
             if (change == DBT_DEVICEARRIVAL || change == DBT_DEVICEREMOVECOMPLETE || change == DBT_DEVNODES_CHANGED)
             {
@@ -169,8 +170,8 @@ namespace Common
         }
 
         /// <summary>
-        /// Opens the mouse's interfaces and starts the reader; only a change of what is found
-        /// raises Init_event.
+        /// Opens the mouse's interfaces and starts the reader; only a change of what is found, or
+        /// an open that failed, raises Init_event again.
         /// </summary>
         void Search()
         {
@@ -185,12 +186,12 @@ namespace Common
                 }
                 string paths = (cfg == null ? "" : cfg.DevicePath) + "|" + (raw == null ? "" : raw.DevicePath);
                 if (paths == foundPaths) return;
-                foundPaths = paths;
 
                 CloseStreams();
                 HidStream stream;
                 if (cfg != null && cfg.TryOpen(out stream)) cfgStream = stream;
                 if (raw != null && raw.TryOpen(out stream)) rawStream = stream;
+                foundPaths = (cfg != null && cfgStream == null) || (raw != null && rawStream == null) ? null : paths;
                 if (cfgStream != null)
                 {
                     HidStream reading = cfgStream;
@@ -200,7 +201,7 @@ namespace Common
                     reader.Start();
                 }
 
-                DeviceState state = cfgStream != null ? DeviceState.FindEnd : rawStream != null ? DeviceState.UpFW : DeviceState.NoFind;
+                DeviceState state = cfg != null ? DeviceState.FindEnd : raw != null ? DeviceState.UpFW : DeviceState.NoFind;
                 SetDeviceState(state, state == DeviceState.NoFind ? 0 : (cfg ?? raw).ReleaseNumberBcd);
                 if (state == DeviceState.UpFW && uiContext != null)
                     uiContext.Post(_ => StartFirmwareUpdate(), null);
