@@ -77,6 +77,7 @@ public class DriverTests : IDisposable
         Assert.Contains("Holder Name:DOE/JOHN", loaded);
         Assert.Contains("OK,Trans-ID: 1", Run("s2", "T1"));
         Assert.Contains("the tag of the card : MYTAG", Run("s1", "1", "MYTAG"));
+        Assert.Contains("the tag of the card : \n", Run("s1", "0"));
         Assert.Contains("Account Number: 4111111111111111", Run("sl", "MYTAG"));
         Assert.Contains("TagNum: T1", Run("sd", "T1"));
         Assert.Contains("Load Card failed", Run("sl", "T1"));

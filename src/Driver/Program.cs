@@ -349,7 +349,7 @@ namespace Driver
                // The message says 1.00 because setAmount(100) below is in cents.
                Console.WriteLine("Do sale : 4111111111111111,12/15,1.00, please wait..");
                clcApi.setAccountNum("4111111111111111");
-               clcApi.setStoreCardAfterTrans(true);
+               clcApi.setStoreCardAfterTrans(!cFlag.Equals("0"));
                clcApi.setExpDate2(2015, 12);
                clcApi.setAmount(100);
                uint retCode = clcApi.auth();
@@ -529,6 +529,7 @@ namespace Driver
             {
                 clcApi.setAccountNum("4111111111111111");
                 Console.WriteLine("Befor Reset Trans Data, Account Num: " + clcApi.getAccountNum());
+                clcApi.resetTransData();
                 Console.WriteLine("After Reset Trans Data, Account Num: " + clcApi.getAccountNum());
             }
         }
