@@ -42,6 +42,10 @@ namespace Tests
             back.ConventShowKey();
             Assert.Equal(new[] { 0x01, 0x02 }, new[] { back.Special1, back.Special2 });
             Assert.Equal(new[] { 0x41, 0x70 }, new[] { ConvertKey.Dekey(back.Noraml), ConvertKey.Dekey(back.Noraml2) });
+            // Changed to a hot key with no modifier, it shows none of the earlier ones.
+            back.Byte1 = 0;
+            back.ConventShowKey();
+            Assert.Equal(new[] { 0, 0 }, new[] { back.Special1, back.Special2 });
         }
 
         [Fact]

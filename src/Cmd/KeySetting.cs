@@ -550,13 +550,15 @@ namespace G90Pro.Cmd
             Noraml = Byte2;
             Noraml2 = Byte3;
             Noraml3 = Byte4;
+            Special1 = 0;
+            Special2 = 0;
             bool NoUse = false;
             //修饰键位: LCtrl, LShift, LAlt, LWin, RCtrl, RShift, RAlt, RWin  依次检查两遍
             int[] modifierBits = { 0x01, 0x02, 0x04, 0x08, 0x10, 0x20, 0x40, 0x80 };
             // After both passes Special1 holds the lowest set bit and Special2 the highest. The
             // first pass puts the first set bit in Special1 and later ones in Special2; the second
             // pass writes every set bit to Special2. Example: Byte1 0x05 gives Special1 0x01 and
-            // Special2 0x04, and Byte1 0x02 gives 0x02 in both. Byte1 0 leaves both unchanged.
+            // Special2 0x04, and Byte1 0x02 gives 0x02 in both. Byte1 0 gives 0 in both.
             for (int pass = 0; pass < 2; pass++)
             {
                 foreach (int bit in modifierBits)
