@@ -324,7 +324,7 @@ namespace G90Pro.Cmd
                 Microsoft.Win32.RegistryKey registryKey = null;
                 string sLanguage = null;
                 // HKLM is tried first and opened writable. If the process lacks the rights for
-                // that, OpenSubKey throws and the catch reads a different key under HKCU. A
+                // that, OpenSubKey throws and the catch reads the same key under HKCU. A
                 // missing key returns null instead, which leads to the HKCU fallback below.
                 registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\MouseDriver\Driver\Settings", true);
                 if (registryKey == null)
@@ -356,9 +356,9 @@ namespace G90Pro.Cmd
             }
             catch (Exception)
             {
-                // Reached when the HKLM or HKCU read above throws. This reads another key, and an
+                // Reached when the HKLM or HKCU read above throws. This reads the HKCU key, and an
                 // exception thrown here is not caught.
-                Microsoft.Win32.RegistryKey registryKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\G9\G9 Driver\Settings", true);
+                Microsoft.Win32.RegistryKey registryKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\MouseDriver\Driver\Settings", true);
                 if (registryKey == null)
                 {
                     return CurrentLan;
