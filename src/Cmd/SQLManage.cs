@@ -1266,7 +1266,7 @@ namespace G90Pro.Cmd
             ObservableCollection<GameMacro> ObToGameMacro = new ObservableCollection<GameMacro>();
             DataTable dt = SelectData(null, SaveType.Profile, CurrentProfile);
             List<Macro> mlist = SelectAllMacro(CurrentProfile);
-            SQLManage.GetAllGameList(MainWindow.CurrentProfile, ref ObToGameMacro);
+            SQLManage.GetAllGameList(CurrentProfile, ref ObToGameMacro);
             DriverEntity MyDirEntity = new DriverEntity();
             MyDirEntity.GameMacroList = new ObservableCollection<GameMacro>();
             MyDirEntity.ProfileName = CurrentProfile;
@@ -1719,9 +1719,12 @@ namespace G90Pro.Cmd
             object o = null;
             if (Point)
             {
-                Bitmap DefaultMap = new Bitmap(Properties.Resources.本地);
+                Bitmap Resource = Properties.Resources.本地;
+                Bitmap DefaultMap = new Bitmap(Resource);
                 MemoryStream ms = new MemoryStream();
                 DefaultMap.Save(ms, ImageFormat.Bmp);
+                DefaultMap.Dispose();
+                Resource.Dispose();
                 // GetBuffer returns the stream's whole internal array, which can be longer than
                 // the bitmap written into it. The BMP header records the real image size.
                 byte[] buffer = ms.GetBuffer();
