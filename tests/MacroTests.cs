@@ -47,6 +47,25 @@ namespace Tests
         }
 
         [Fact]
+        public void ProfileSwitchMacroOfExactlyTwoPacketsAnnouncesTwo()
+        {
+            var hid = new RecordingHid();
+            var ob = new OutBuffClass { MacroID = 1, MacroName = "B" };
+            hid.MouseProfiledown_event += ob.DownPacksMacro;
+            OutBuffClass.CurrentSendMacro = OutBuffClass.MacroSend.MainWin;
+
+            // [1, name (30 bytes)], 19 wheel steps and a click: 112 bytes.
+            ob.ListItemConvertArraly(new ObservableCollection<LayerItem>(Enumerable.Range(0, 19)
+                .Select(i => new LayerItem { EventType = 8, Delay = 1 }).Append(new LayerItem { EventType = 4, KeyValue = 1 })));
+            ob.PackPower(hid);
+            hid.Receive(4, 167, 1, 1);
+            hid.Receive(4, 168, 1, 1);
+
+            Assert.Equal(3, hid.Sent.Count);
+            Assert.All(hid.Sent.Skip(1), p => Assert.Equal(new byte[] { 2, 56 }, p.Skip(5).Take(2)));
+        }
+
+        [Fact]
         public void ANameLongerThanTheMouseHoldsIsCutTo15Characters()
         {
             var hid = new RecordingHid();
