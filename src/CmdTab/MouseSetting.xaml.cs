@@ -16,10 +16,6 @@ namespace G90Pro.CmdTab
     /// </summary>
     public partial class MouseSetting : UserControl
     {
-        /// <summary>
-        /// bt_macro1 (Tag c9) is not added, so ClearIsEnable, Bind and the lookups here never
-        /// change its enabled state through this list.
-        /// </summary>
         public List<SmallIconButton> ListIcon = new List<SmallIconButton>(); //SmallIconButton 集合
 
 
@@ -43,6 +39,7 @@ namespace G90Pro.CmdTab
             ListIcon.Add(bt_LeftMove);
             ListIcon.Add(bt_RightMove);
             ListIcon.Add(bt_Lock);
+            ListIcon.Add(bt_macro1);
             ListIcon.Add(bt_light);
             ListIcon.Add(bt_dpi);
 
@@ -126,7 +123,7 @@ namespace G90Pro.CmdTab
             SmallIconButton icon = ListIcon.Find(
               delegate(SmallIconButton var)
               {
-                  // Tags are hex, so "c1" matches 193. 0xC9 matches nothing in this list.
+                  // Tags are hex, so "c1" matches 193.
                   return Convert.ToInt16(var.Tag.ToString(), 16) == ShowCmd.KeyID;
 
               }
