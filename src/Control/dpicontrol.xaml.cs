@@ -104,17 +104,17 @@ namespace G90Pro.Control
 
         public void dPIButton1_DPIValue_Event(string DPI,string Index)
         {
-            // Setting the slider first raises slider1_ValueChanged, which writes to the level in
-            // currentLv; the switch then writes to the level that sent the value, which may
-            // differ.
-            slider1.Value = ConvDPI(DPI);
+            // The slider shows the level in currentLv, so it follows only a value typed into that
+            // level; the switch writes to the level that sent the value.
+            if (Convert.ToInt16(Index) == currentLv)
+                slider1.Value = ConvDPI(DPI);
             // Index is the sender's Tag, "0" to "3"; other numbers are ignored.
             switch (Convert.ToInt16(Index))
             {
-                case 0: DPIValue1 = slider1.Value.ToString(); break;
-                case 1: DPIValue2 = slider1.Value.ToString(); break;
-                case 2: DPIValue3 = slider1.Value.ToString(); break;
-                case 3: DPIValue4 = slider1.Value.ToString(); break;
+                case 0: DPIValue1 = ConvDPI(DPI).ToString(); break;
+                case 1: DPIValue2 = ConvDPI(DPI).ToString(); break;
+                case 2: DPIValue3 = ConvDPI(DPI).ToString(); break;
+                case 3: DPIValue4 = ConvDPI(DPI).ToString(); break;
                 default: break;
             }
         }
