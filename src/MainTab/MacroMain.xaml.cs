@@ -1220,7 +1220,8 @@ namespace G90Pro.MainTab
 
                     MyMacroDataList.ItemsSource = MacroLayers;
                     MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;//选中一行
-                    MyMacroDataList.ScrollIntoView(MacroLayers[MacroLayers.Count - 1]);
+                    if (MacroLayers.Count > 0)
+                        MyMacroDataList.ScrollIntoView(MacroLayers[MacroLayers.Count - 1]);
                     progressBarCount.Value = MyMacroDataList.Items.Count;
 
                     CopyEnabled(true);
@@ -1246,8 +1247,8 @@ namespace G90Pro.MainTab
         /// <summary>
         /// Decodes the device's flat byte list into steps and appends them to MacroLayers. The
         /// first byte of each record is its type, and the type sets the record length: 2 to 5 use 5
-        /// bytes, 6 uses 8, and 8 and 9 use 4. An unknown type advances by one byte. The last two
-        /// bytes of each record are the delay, high byte first.
+        /// bytes, 6 uses 8, and 8 and 9 use 4. An unknown type advances by one byte and adds no
+        /// step. The last two bytes of each record are the delay, high byte first.
         /// </summary>
         public void ConvertMacroData(ArrayList myMouseMacroData)
         {
@@ -1518,7 +1519,7 @@ namespace G90Pro.MainTab
 
                         default:
                             CodeIndex++;
-                            break;
+                            continue;
                     }
 
                     // Temp takes the first non-zero delay. If any later step differs from it,
