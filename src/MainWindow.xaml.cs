@@ -654,8 +654,8 @@ namespace G90Pro
         #endregion
         #region 保存按键
         /// <summary>
-        /// The game macros and the entity are sent before the profile is saved. Any exception skips
-        /// the success message.
+        /// The game macros and the entity are sent before the profile is saved. Any exception shows
+        /// its message instead of the success message.
         /// </summary>
         private void btnOK_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -666,10 +666,9 @@ namespace G90Pro
 
                 OutBuffClass.ShowMsg(MyXml.liCurrentLan[17]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
-
+                OutBuffClass.ShowMsg(ex.Message);
             }
         }
         #endregion
