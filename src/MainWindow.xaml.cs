@@ -1353,8 +1353,8 @@ namespace G90Pro
         }
 
         /// <summary>
-        /// The loop polls every 3 s. Any exception ends the loop and the thread stops, after which
-        /// CreateGetAccountThread can start a new one.
+        /// The loop polls every 3 s. An exception in one round is dropped and the next round runs
+        /// 3 s later.
         /// </summary>
         private void checkfunction()
         {
@@ -1363,7 +1363,7 @@ namespace G90Pro
                 while (true)
                 {
 
-                    checkPro();
+                    try { checkPro(); } catch (Exception) { }
                     Thread.Sleep(3000);
                 }
             }
