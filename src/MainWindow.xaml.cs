@@ -1393,7 +1393,7 @@ namespace G90Pro
                 UpdateDriverServerer mDServer = new UpdateDriverServerer();
                 mDServer.GetCustomInfro();
                 List<String> userList = mDServer.LoadNowDriverInfro();
-                if (userList.Count > 0)
+                if (userList.Count > 1)
                 {
                     // The last two entries of the list decide the check. The last must be
                     // non-empty and the one before it must be "1" before the software version is
