@@ -107,7 +107,8 @@ namespace G90Pro.MainTab
             }
             // Any nonzero WheelPage turns page scrolling on.
             chePage.IsChecked =  WheelPage == 0?false:true;
-            slider1.Value = WheelSpeed;
+            if (WheelSpeed >= 0 && WheelSpeed <= 100)
+                slider1.Value = WheelSpeed;
 
         }
         public void ApplyWheel()
