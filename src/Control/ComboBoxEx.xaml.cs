@@ -25,7 +25,9 @@ namespace G90Pro.Control
             DataRowView dataRow= this.list.SelectedItem as DataRowView;
             // Every selection change, even to no item, sets the settings icon; nothing here ever
             // clears it.
-            this.img.Source = 子界面.TaskForm.ChangeBitmapToImageSource(new System.Drawing.Bitmap(Properties.Resources.icon_set_3x));
+            using (System.Drawing.Bitmap res = Properties.Resources.icon_set_3x)
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(res))
+                this.img.Source = 子界面.TaskForm.ChangeBitmapToImageSource(bmp);
             // Raised after the icon is set, so SelectChanged handlers already see it.
             OnSelectChanged(EventArgs.Empty);
         }
