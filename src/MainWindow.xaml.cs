@@ -654,8 +654,8 @@ namespace G90Pro
         #endregion
         #region 保存按键
         /// <summary>
-        /// The game macros and the entity are sent before the profile is saved. Any exception skips
-        /// the success message.
+        /// The game macros and the entity are sent before the profile is saved. Any exception shows
+        /// its message instead of the success message.
         /// </summary>
         private void btnOK_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -666,10 +666,9 @@ namespace G90Pro
 
                 OutBuffClass.ShowMsg(MyXml.liCurrentLan[17]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
-
+                OutBuffClass.ShowMsg(ex.Message);
             }
         }
         #endregion
@@ -1354,8 +1353,8 @@ namespace G90Pro
         }
 
         /// <summary>
-        /// The loop polls every 3 s. Any exception ends the loop and the thread stops, after which
-        /// CreateGetAccountThread can start a new one.
+        /// The loop polls every 3 s. An exception in one round is dropped and the next round runs
+        /// 3 s later.
         /// </summary>
         private void checkfunction()
         {
@@ -1364,7 +1363,7 @@ namespace G90Pro
                 while (true)
                 {
 
-                    checkPro();
+                    try { checkPro(); } catch (Exception) { }
                     Thread.Sleep(3000);
                 }
             }
@@ -1394,7 +1393,7 @@ namespace G90Pro
                 UpdateDriverServerer mDServer = new UpdateDriverServerer();
                 mDServer.GetCustomInfro();
                 List<String> userList = mDServer.LoadNowDriverInfro();
-                if (userList.Count > 0)
+                if (userList.Count > 1)
                 {
                     // The last two entries of the list decide the check. The last must be
                     // non-empty and the one before it must be "1" before the software version is
