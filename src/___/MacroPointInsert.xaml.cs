@@ -113,18 +113,16 @@ namespace G90Pro.子界面
         //确定
         private void btnOK_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // If any of the three boxes is empty the click does nothing and the dialog stays open.
-            if (txtDelay.Text.Length > 0
-                && txtKey.Text.Length > 0
-                && txtY.Text.Length > 0)
+            // If any of the three boxes is empty or not a whole number, such as "-" or "5-3", the
+            // click does nothing and the dialog stays open.
+            // X is read from txtKey, because in mode 0 that box holds the X coordinate.
+            if (int.TryParse(txtDelay.Text, out int webTime)
+                && int.TryParse(txtKey.Text, out PointX)
+                && int.TryParse(txtY.Text, out PointY))
             {
                 // Number is raised before use, so the first step from a fresh dialog gets Num 1,
                 // then 2, and so on.
                 Number++;
-                // X is read from txtKey, because in mode 0 that box holds the X coordinate.
-                PointX = Convert.ToInt32(txtKey.Text);
-                PointY = Convert.ToInt32(txtY.Text);
-                int webTime = Convert.ToInt32(txtDelay.Text);
                 // The step is always tagged 6, whatever the EventType field holds.
                 int Eventtype = 6;
                 string strEvent = MyXml.liCurrentLan[149]
@@ -155,12 +153,14 @@ namespace G90Pro.子界面
 
         /// <summary>
         /// This runs on every key release and clamps the delay to 1..65535. For example, typing
-        /// 70000 becomes 65535, and an empty box becomes "1".
+        /// 70000 becomes 65535, and an empty box, or text that is no number such as a typed space
+        /// or pasted letters, becomes "1".
         /// </summary>
         private void txtDelay_PreviewKeyUp(object sender, KeyEventArgs e)
         {
             if (txtDelay.Text.Length > 0)
             {
+                if (!int.TryParse(txtDelay.Text, out _)) txtDelay.Text = "1";
                 if (Convert.ToInt32(txtDelay.Text) > 65535)
                     txtDelay.Text = "65535";
                 if (Convert.ToInt32(txtDelay.Text) < 1)
@@ -201,8 +201,8 @@ namespace G90Pro.子界面
 
         private void txtKey_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // This filter applies only when an entry after the first is selected.
-            if (cmdType.SelectedIndex > 0)
+            // This filter applies in every mode; in mode 0, the only one, txtKey holds X.
+            if (cmdType.SelectedIndex >= 0)
             {
                 TextBox tb = sender as TextBox;
                 if (e.Text.Length > 0)

@@ -224,16 +224,17 @@ namespace G90Pro.子界面
             {
                 case 0:
                         KeyValue = TempKeyValue;
-                        // Convert.ToInt32 needs digits here. The key-up handler puts "1" back
-                        // whenever txtDelay is emptied.
-                        Delay = Convert.ToInt32(txtDelay.Text);
+                        // The key-up handler puts "1" back whenever txtDelay is emptied or holds no
+                        // number. Text pasted with the mouse raises no key-up; if it is no number,
+                        // the dialog stays open.
+                        if (!int.TryParse(txtDelay.Text, out Delay)) return;
                         if (comboBox.SelectedIndex > 0)
                             EventType = 3;
                         else
                             EventType = 2;
                         break;
                 case 1:
-                        Delay = Convert.ToInt32(txtDelay.Text);
+                        if (!int.TryParse(txtDelay.Text, out Delay)) return;
                         // This gives 1..3 for buttons and 4..5 for wheel steps. With no selection,
                         // SelectedIndex -1 gives 0.
                         int index= cmdMouseKey.SelectedIndex+1;
@@ -265,14 +266,14 @@ namespace G90Pro.子界面
                         }
                         break;
                 case 2:
-                        // Empty fields default to X 0, Y 0 and delay 1, so the conversions below
-                        // have text to parse. Only event 6 is produced here.
+                        // Empty fields default to X 0, Y 0 and delay 1. A field that is still not a
+                        // whole number, such as "-" or "5-3", keeps the dialog open. Only event 6 is
+                        // produced here.
                         if (txtKey.Text.Length == 0) txtKey.Text = "0";
                         if (txtY.Text.Length == 0) txtY.Text = "0";
                         if(txtDelay.Text.Length==0)txtDelay.Text="1";
-                        Delay =Convert.ToInt32(txtDelay.Text);
-                        PointX =Convert.ToInt32( txtKey.Text);
-                        PointY =Convert.ToInt32( txtY.Text);
+                        if (!int.TryParse(txtDelay.Text, out Delay)) return;
+                        if (!int.TryParse(txtKey.Text, out PointX) || !int.TryParse(txtY.Text, out PointY)) return;
                         EventType=6;
                         break;
 
@@ -303,7 +304,9 @@ namespace G90Pro.子界面
             if (txtDelay.Text.Length > 0)
             {
                 // This clamps the delay to 1..65535 after each key. For example, "70000" becomes
-                // "65535" and "0" becomes "1".
+                // "65535" and "0" becomes "1". Text that is no number, such as a typed space or
+                // pasted letters, becomes "1" as well.
+                if (!int.TryParse(txtDelay.Text, out _)) txtDelay.Text = "1";
                 if (Convert.ToInt32(txtDelay.Text) > 65535)txtDelay.Text="65535";
                 if(Convert.ToInt32(txtDelay.Text) <1)txtDelay.Text="1";
             }
@@ -432,7 +435,7 @@ namespace G90Pro.子界面
                     break;
                 case 1:
                     NaComAction();
-                    if (MyEditEntity.EventType == 4 || MyEditEntity.EventType == 5)
+                    if (MyEditEntity.EventType == 4 || MyEditEntity.EventType == 5 || MyEditEntity.EventType == 8 || MyEditEntity.EventType == 9)
                     {
                         MouseInit();
                     }
@@ -446,14 +449,14 @@ namespace G90Pro.子界面
                     }
                     break;
                 case 2:
-                    if (MyEditEntity.EventType == 6)
+                    if (MyEditEntity.EventType == 6 || MyEditEntity.EventType == 7)
                     {
                         PointInit();
                     }
                     else
                     {
                         comboBox.IsEnabled = false;
-                        label1.Content = MyXml.liCurrentLan[148];
+                        label1.Content = MyXml.liCurrentLan[147];
                         cmdMouseKey.Visibility = Visibility.Hidden;
                         labY.Visibility = Visibility.Visible;
                         txtY.Visibility = Visibility.Visible;
