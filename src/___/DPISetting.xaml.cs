@@ -24,8 +24,8 @@ namespace G90Pro.子界面
         {
             InitializeComponent();
 
-            // The handler is added here and removed in btnClose_MouseLeftButtonUp. It can fire as
-            // soon as this constructor returns.
+            // The handler is added here and removed in Window_Closed, however the window closes. It
+            // can fire as soon as this constructor returns.
             MainWindow.MyHID.DPIStateSyn_Event += new Common.HIDCommonClass.DPIStateSyn(MyHID_DPIStateSyn_Event);
 
             DPIFontSetting();
@@ -192,6 +192,11 @@ namespace G90Pro.子界面
             // handler added in the constructor.
             MainWindow.MyHID.DPIStateSyn_Event -= new Common.HIDCommonClass.DPIStateSyn(MyHID_DPIStateSyn_Event);
             Close();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            MainWindow.MyHID.DPIStateSyn_Event -= new Common.HIDCommonClass.DPIStateSyn(MyHID_DPIStateSyn_Event);
         }
 
         private void btnSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -27,7 +27,7 @@ namespace G90Pro.子界面
             myDriveren = _myDriveren;
             Bind(myDriveren.ReportRate);
             // Rate reports from the device re-run Bind, so the marked rate can change while the
-            // dialog is open.
+            // dialog is open. Window_Closed removes the handler.
             MainWindow.MyHID.RPStateSyn_Event += new Common.HIDCommonClass.RPStateSyn(Bind);
         }
         public void RPFontSetting()
@@ -102,7 +102,8 @@ namespace G90Pro.子界面
         private void btnSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Expects exactly one disabled button; its Tag text, such as "1000", converts to the
-            // rate.
+            // rate. With none (a reported rate that matches no Tag), Save waits for a choice.
+            if (listimgbtn.TrueForAll(var => var.IsEnable)) return;
             TempRP = Convert.ToInt16(listimgbtn.Find(var => var.IsEnable == false).Tag);
             myDriveren.ReportRate = TempRP;
             OutBuffClass.RPSetting(myDriveren, MainWindow.MyHID);
@@ -118,6 +119,11 @@ namespace G90Pro.子界面
                 itemi.IsEnable = true;
             }
             btn250.IsEnable = false;
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            MainWindow.MyHID.RPStateSyn_Event -= new Common.HIDCommonClass.RPStateSyn(Bind);
         }
     }
 }
