@@ -38,14 +38,15 @@ namespace G90Pro.子界面
             try
             {
                 // If the updater cannot start or the main window is not a MainWindow, the error is
-                // swallowed and the dialog stays open. ExitDriver runs only after Process.Start
+                // shown and the dialog stays open. ExitDriver runs only after Process.Start
                 // returns.
                 System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"AutoUpdate.exe");
                 MainWindow mainWindow = (MainWindow)Application.Current.MainWindow;
                 mainWindow.ExitDriver();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                OutBuffClass.ShowMsg(ex.Message);
             }
         }
 

@@ -58,8 +58,10 @@ namespace G90Pro.子界面
             else
             {
                 imgNews.Visibility = Visibility.Visible;
-                // Every other type builds the picture from taskEntity.img.
-                imgNews.Source = ChangeBitmapToImageSource(new System.Drawing.Bitmap(taskEntity.img));
+                // Every other type builds the picture from taskEntity.img. The image source is a
+                // copy, so the bitmap, which holds the file open, is disposed at once.
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(taskEntity.img))
+                    imgNews.Source = ChangeBitmapToImageSource(bitmap);
             }
             Start();
         }
@@ -174,8 +176,10 @@ namespace G90Pro.子界面
             POINT p = new POINT();
             GetCursorPos(out p);
             Point p2 = new Point();
-            p2.X = p.X;
-            p2.Y = p.Y;
+            // The cursor comes in device pixels, the bounds in device-independent units.
+            System.Windows.DpiScale dpi = System.Windows.Media.VisualTreeHelper.GetDpi(this);
+            p2.X = p.X / dpi.DpiScaleX;
+            p2.Y = p.Y / dpi.DpiScaleY;
             var restoreBounds = RestoreBounds;
             if (!restoreBounds.Contains(p2))
             {
