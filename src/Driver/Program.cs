@@ -723,7 +723,7 @@ namespace Driver
             for (int i = 0; i < nTransId; i++)
             {
                 string sValue = "";
-                sValue = (string)(array.GetValue(i));
+                sValue = array[i];
                 tId = uint.Parse(sValue);
                 clcApi.realAuth(tId);
                 // The outcome is read from getTransactionResult, not from a return code from
@@ -751,7 +751,7 @@ namespace Driver
             Console.WriteLine("Item :");
             for (int i = 0; i < array.Length; i++)
             {
-                Console.WriteLine(i + ":" + array[i].ToString() + " , ");
+                Console.WriteLine(i + ":" + array[i] + " , ");
             }
             Console.WriteLine("Please input the transaction index(zero-based):");
             // int.Parse throws on text that is not a number, and the exception is caught in Main.
@@ -760,7 +760,7 @@ namespace Driver
             uint tId;
             if (index >= 0 && index < array.Length)
             {
-                string sValue = (string)(array.GetValue(index));
+                string sValue = array[index];
                 tId = uint.Parse(sValue);
             }
             else
