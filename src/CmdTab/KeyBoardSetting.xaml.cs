@@ -150,7 +150,7 @@ namespace G90Pro.CmdTab
 
         }
 
-        public void Bend(int _Noram, int _Noram2, int _Noram3, int _Special1, int _Special2)
+        public void Bind(int _Noram, int _Noram2, int _Noram3, int _Special1, int _Special2)
         {
             _Noram = BindKeyBoard(_Noram, _Noram2, _Noram3,  _Special1, _Special2);
         }

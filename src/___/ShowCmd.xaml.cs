@@ -175,7 +175,7 @@ namespace G90Pro.子界面
                     break;
                 case KeySetting.KeyType.键盘命令:
                     MyCmd.SelectedIndex = 5;
-                    btnKeyBoard.Bend(_MyKey.Noraml, _MyKey.Noraml2, _MyKey.Noraml3, _MyKey.Special1, _MyKey.Special2);
+                    btnKeyBoard.Bind(_MyKey.Noraml, _MyKey.Noraml2, _MyKey.Noraml3, _MyKey.Special1, _MyKey.Special2);
                     break;
                 case KeySetting.KeyType.选择枪支:
                     MyCmd.SelectedIndex = 6;
