@@ -37,10 +37,10 @@ namespace G90Pro.CmdTab
                 this.noraml = value;
                 Key key = (Key)noraml;
 
-                int value1 = KeyInterop.VirtualKeyFromKey(key);
+                int virtualKey = KeyInterop.VirtualKeyFromKey(key);
                 // The lookup uses row 0 and a column named from the two hex digits of the virtual
                 // key. For example, 27 gives "CODE_1B", and clearing to 0 looks up "CODE_00".
-                labNoraml.Text = MainWindow.MyKeyData.Rows[0]["CODE_"+value1.ToString("X2")].ToString();
+                labNoraml.Text = MainWindow.MyKeyData.Rows[0]["CODE_"+virtualKey.ToString("X2")].ToString();
 
             }
         }
@@ -62,8 +62,8 @@ namespace G90Pro.CmdTab
 
                 Key key = (Key)noraml2;
 
-                int value1 = KeyInterop.VirtualKeyFromKey(key);
-                labNoraml2.Text = MainWindow.MyKeyData.Rows[0]["CODE_" + value1.ToString("X2")].ToString();
+                int virtualKey = KeyInterop.VirtualKeyFromKey(key);
+                labNoraml2.Text = MainWindow.MyKeyData.Rows[0]["CODE_" + virtualKey.ToString("X2")].ToString();
 
             }
         }
@@ -85,8 +85,8 @@ namespace G90Pro.CmdTab
             {
                 this.noraml3 = value;
                 Key key = (Key)noraml3;
-                int value1 = KeyInterop.VirtualKeyFromKey(key);
-                labNoraml1.Text = MainWindow.MyKeyData.Rows[0]["CODE_" + value1.ToString("X2")].ToString();
+                int virtualKey = KeyInterop.VirtualKeyFromKey(key);
+                labNoraml1.Text = MainWindow.MyKeyData.Rows[0]["CODE_" + virtualKey.ToString("X2")].ToString();
             }
         }
 
