@@ -147,9 +147,9 @@ namespace G90Pro.CmdTab
             this.ClearIsEnable();
             // Tag is read as a hex string, for example "1A" gives 26. A null or non-hex Tag
             // throws. Find returns the first match. With no match, every button stays cleared.
-            var aa = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString(), 16) == G90Pro.子界面.ShowCmd.KeyID);
+            var match = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString(), 16) == G90Pro.子界面.ShowCmd.KeyID);
             // IsEnable set to false is how a button shows as the selected one.
-            if (aa != null) aa.IsEnable = false;
+            if (match != null) match.IsEnable = false;
 
         }
 
