@@ -123,11 +123,11 @@ namespace G90Pro.Control
                     var brush = new SolidColorBrush();
                     brush.Color = Color.FromArgb(255, ColorCanven[i], ColorCanven[i + 1], ColorCanven[i + 2]);
 
-                    SolidColorBrushClass myDead = new SolidColorBrushClass();
-                    myDead.Sb = brush;
+                    SolidColorBrushClass colorItem = new SolidColorBrushClass();
+                    colorItem.Sb = brush;
 
                     
-                    myColorList.Add(myDead);
+                    myColorList.Add(colorItem);
                 }
                 // The bindings below make each swatch follow later changes to the Sb of its
                 // myColorList entry.
