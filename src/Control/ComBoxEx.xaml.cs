@@ -22,7 +22,6 @@ namespace G90Pro.Control
 
         private void list_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            DataRowView dataRow= this.list.SelectedItem as DataRowView;
             // Every selection change, even to no item, sets the settings icon; nothing here ever
             // clears it.
             using (System.Drawing.Bitmap res = Properties.Resources.icon_set_3x)
