@@ -23,40 +23,40 @@ namespace G90Pro.Cmd
         {
             // Handles exactly the eight codes in SpecialKey, giving 0xE0 to 0xE7. The list, this
             // switch and the matching Dekey cases must stay in step. Any other code returns 0.
-            byte NoUSe = 0;
+            byte specialIndex = 0;
             switch (keyCode)
             {
                 case 0x5B:
-                    return NoUSe = 0xE3;
+                    return specialIndex = 0xE3;
                 case 0x5C:
-                    return NoUSe = 0xE7;
+                    return specialIndex = 0xE7;
                 case 0xA0:
-                    return NoUSe = 0xE1;
+                    return specialIndex = 0xE1;
                 case 0xA1:
-                    return NoUSe = 0xE5;
+                    return specialIndex = 0xE5;
                 case 0xA2:
-                    return NoUSe = 0xE0;
+                    return specialIndex = 0xE0;
                 case 0xA3:
-                    return NoUSe = 0xE4;
+                    return specialIndex = 0xE4;
                 case 0xA4:
-                    return NoUSe = 0xE2;
+                    return specialIndex = 0xE2;
                 case 0xA5:
-                    return NoUSe = 0xE6;
+                    return specialIndex = 0xE6;
             }
-            return NoUSe;
+            return specialIndex;
         }
 
         /// <summary>
         /// 设置特殊功能
         /// </summary>
-        /// <param name="Temp">数字</param>
+        /// <param name="modifier">数字</param>
         /// <returns>对应按键</returns>
-        public static string SettingSpecial(int Temp)
+        public static string SettingSpecial(int modifier)
         {
-            // Temp must be a single modifier bit, as Special1 and Special2 hold. Combined bits
+            // modifier must be a single modifier bit, as Special1 and Special2 hold. Combined bits
             // such as 0x03 give "None".
             string Value = string.Empty;
-            switch (Temp)
+            switch (modifier)
             {
                 case 0x02:
                     Value = "LShift";
@@ -112,33 +112,33 @@ namespace G90Pro.Cmd
             return index;
         }
 
-        public static int mapkey(byte tem)
+        public static int mapkey(byte keyCode)
         {
             byte Over = 0;
             int key = 0;
             // The offsets are decimal. A to Z: 0x41 to 0x5A minus 61 gives 0x04 to 0x1D, for
             // example 'A' 65 becomes 4.
-            if (tem <= 0x5A && !(tem < 0x41))   //A-Z
+            if (keyCode <= 0x5A && !(keyCode < 0x41))   //A-Z
             {
-                return Over = Convert.ToByte(tem - 61);
+                return Over = Convert.ToByte(keyCode - 61);
             }
-            else if (tem <= 0x39 && !(tem < 0x31))  //1-9
+            else if (keyCode <= 0x39 && !(keyCode < 0x31))  //1-9
             {
                 // Digits 1 to 9: 0x31 to 0x39 minus 19 gives 0x1E to 0x26, for example '1' 49
                 // becomes 30 (0x1E). '0' is handled in the switch below and gives 0x27, right
                 // after '9'.
-                return Over = Convert.ToByte(tem - 19);
+                return Over = Convert.ToByte(keyCode - 19);
             }
-            else if (tem <= 0x7B && !(tem < 0x70)) //F1-F12
+            else if (keyCode <= 0x7B && !(keyCode < 0x70)) //F1-F12
             {
                 // F1 to F12: 0x70 to 0x7B minus 54 gives 0x3A to 0x45, for example F1 112 becomes
                 // 58 (0x3A).
-                return Over = Convert.ToByte(tem - 54);
+                return Over = Convert.ToByte(keyCode - 54);
             }
             else
             {
                 // Codes not listed keep Over at 0.
-                switch (tem)
+                switch (keyCode)
                 {
                     case 0x90:
                         Over = 0x53;
@@ -295,30 +295,30 @@ namespace G90Pro.Cmd
 
         }
 
-        public static int Dekey(int tem)
+        public static int Dekey(int deviceCode)
         {
             byte Over = 0;
             int key = 0;
             // These ranges are exactly mapkey's outputs, and each block adds back the same decimal
             // offset. Example: 0x04 plus 61 gives 0x41, 'A'.
-            if (tem <= 0x1D && !(tem < 0x04))   //A-Z
+            if (deviceCode <= 0x1D && !(deviceCode < 0x04))   //A-Z
             {
-                return Over = Convert.ToByte(tem + 61);
+                return Over = Convert.ToByte(deviceCode + 61);
             }
-            else if (tem <= 0x26 && !(tem < 0x1E))  //1-9
+            else if (deviceCode <= 0x26 && !(deviceCode < 0x1E))  //1-9
             {
-                return Over = Convert.ToByte(tem + 19);
+                return Over = Convert.ToByte(deviceCode + 19);
             }
-            else if (tem <= 0x45 && !(tem < 0x3A)) //F1-F12
+            else if (deviceCode <= 0x45 && !(deviceCode < 0x3A)) //F1-F12
             {
-                return Over = Convert.ToByte(tem + 54);
+                return Over = Convert.ToByte(deviceCode + 54);
             }
             else
             {
                 // Every code that mapkey or ConvertToSpecialIndex produces comes back here to its
                 // original key code. Some results are shared by two inputs: 0x31 and 0x32 both
                 // give 0xDC, and 0x27 and 0xDD both give 0x30.
-                switch (tem)
+                switch (deviceCode)
                 {
                     case 0x53:
                         Over = 0x90;
