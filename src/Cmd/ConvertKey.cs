@@ -520,19 +520,16 @@ namespace G90Pro.Cmd
             byte[] Array = new byte[30];
             //清除多余的空格  
             string Value = text.Trim();
-            string temp2 = "";
             if (!string.IsNullOrEmpty(Value))
             {
                 for (int i = 0; i < Value.Length && i < 15; i++)
                 {
                     //字符通过编码值转为两个字节
                     int c = Value[i];
-                    c = Value[i];
-                    temp2 = c.ToString();
                     // Shifting by 8 keeps the high byte; the cast on the next line keeps the low
                     // byte.
-                    Array[i * 2] = (byte)(Convert.ToInt32(temp2) >> 8);
-                    Array[i * 2 + 1] = (byte)(Convert.ToInt32(temp2));
+                    Array[i * 2] = (byte)(c >> 8);
+                    Array[i * 2 + 1] = (byte)c;
                 }
             }
             return Array;
