@@ -209,7 +209,7 @@ namespace G90Pro.Cmd
                         default:
                             break;
                     }
-                    string s = SelectFunction(KeyID);
+                    SelectFunction(KeyID);
                 }
             }
         }
