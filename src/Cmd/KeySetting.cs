@@ -552,7 +552,7 @@ namespace G90Pro.Cmd
             Noraml3 = Byte4;
             Special1 = 0;
             Special2 = 0;
-            bool NoUse = false;
+            bool firstBitFound = false;
             //修饰键位: LCtrl, LShift, LAlt, LWin, RCtrl, RShift, RAlt, RWin  依次检查两遍
             int[] modifierBits = { 0x01, 0x02, 0x04, 0x08, 0x10, 0x20, 0x40, 0x80 };
             // After both passes Special1 holds the lowest set bit and Special2 the highest. The
@@ -565,9 +565,9 @@ namespace G90Pro.Cmd
                 {
                     if ((Byte1 & bit) == bit)
                     {
-                        if (!NoUse)
+                        if (!firstBitFound)
                         {
-                            NoUse = true;
+                            firstBitFound = true;
                             Special1 = bit;
                         }
                         else
