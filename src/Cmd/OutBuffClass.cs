@@ -527,19 +527,19 @@ namespace G90Pro.Cmd
 				{
 					bool FirstChangePag = true;
 					PackIndex++;
-					int fz = 0;
-					int fm = 0;
+					int fullPacks = 0;
+					int packCount = 0;
 
 					// Data packets carry up to 56 payload bytes after a 7-byte header, so each
 					// fits the 64-byte report. Each call sends one packet, and PackIndex and
 					// offset carry the position between calls.
 					if (ListBoxItemPackList.Count > 56)
 					{
-						fz = ListBoxItemPackList.Count / 56;
-						fm = ListBoxItemPackList.Count % 56 == 0 ? fz : fz + 1;
+						fullPacks = ListBoxItemPackList.Count / 56;
+						packCount = ListBoxItemPackList.Count % 56 == 0 ? fullPacks : fullPacks + 1;
 					}
 					else
-						fm = 1;
+						packCount = 1;
 
 					byte[] myBytes1 = new byte[64];
 					myBytes1[0] = 4;
@@ -547,8 +547,8 @@ namespace G90Pro.Cmd
 					myBytes1[2] = (byte)MacroID;
 					myBytes1[3] = 0;
 					myBytes1[4] = (byte)PackIndex;
-					myBytes1[5] = (byte)fm;
-					if (PackIndex < fm)
+					myBytes1[5] = (byte)packCount;
+					if (PackIndex < packCount)
 					{
 						myBytes1[6] = 56;
 						for (int a = 0; a < myBytes1[6]; a++)
@@ -749,17 +749,17 @@ namespace G90Pro.Cmd
 				{
 					bool FirstChangePag = true;
 					PackIndex++;
-					int fz = 0;
-					int fm = 0;
-					// With 120 items, fz is 2 and fm is 3: packets 1 and 2 carry 56 bytes and
+					int fullPacks = 0;
+					int packCount = 0;
+					// With 120 items, fullPacks is 2 and packCount is 3: packets 1 and 2 carry 56 bytes and
 					// packet 3 carries the last 8. With 56 or fewer items there is a single
 					// packet.
 					if (ListBoxItemPackList.Count > 56)
 					{
-						fz = ListBoxItemPackList.Count / 56;
-						fm = ListBoxItemPackList.Count % 56 == 0 ? fz : fz + 1;
+						fullPacks = ListBoxItemPackList.Count / 56;
+						packCount = ListBoxItemPackList.Count % 56 == 0 ? fullPacks : fullPacks + 1;
 					}
-					else fm = 1;
+					else packCount = 1;
 					byte[] myBytes = new byte[64];
 					myBytes[0] = 4;
 					myBytes[1] = 168;//发送宏数据
@@ -767,8 +767,8 @@ namespace G90Pro.Cmd
 					// This differs from DownMacro, which sends 0 in this byte.
 					myBytes[3] = 33;
 					myBytes[4] = (byte)PackIndex;
-					myBytes[5] = (byte)fm;
-					if (PackIndex < fm)
+					myBytes[5] = (byte)packCount;
+					if (PackIndex < packCount)
 					{
 						myBytes[6] = 56;
 						for (int a = 0; a < myBytes[6]; a++)
