@@ -525,7 +525,7 @@ namespace G90Pro.Cmd
 			{
 				if (OffsetSuccess == 1)
 				{
-					bool FirstChangePag = true;
+					bool hasData = true;
 					PackIndex++;
 					int fullPacks = 0;
 					int packCount = 0;
@@ -570,10 +570,10 @@ namespace G90Pro.Cmd
 						}
 						else
 						{
-							FirstChangePag = false;
+							hasData = false;
 						}
 					}
-					if (FirstChangePag)
+					if (hasData)
 					{
 						Debug.WriteLine("总包数" + myBytes1[5] + "     第" + myBytes1[4] + "包   有效数据" + myBytes1[6]);
 						MyHID.SendToDevice64(myBytes1);
@@ -747,7 +747,7 @@ namespace G90Pro.Cmd
 			{
 				if (OffsetSuccess == 1)
 				{
-					bool FirstChangePag = true;
+					bool hasData = true;
 					PackIndex++;
 					int fullPacks = 0;
 					int packCount = 0;
@@ -792,10 +792,10 @@ namespace G90Pro.Cmd
 						}
 						else
 						{
-							FirstChangePag = false;
+							hasData = false;
 						}
 					}
-					if (FirstChangePag)
+					if (hasData)
 					{
 						Debug.WriteLine("总包数" + myBytes[5] + "     第" + myBytes[4] + "包   有效数据" + myBytes[6]);
 						MyHID.SendToDevice64(myBytes);
