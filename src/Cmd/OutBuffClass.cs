@@ -709,9 +709,9 @@ namespace G90Pro.Cmd
 		{
 			// A checked default sends -1 in place of the entered count.
 			if (CheckPag) TempWheelSpeed = -1;
-			FileIO.SystemParametersInfo(105, TempWheelSpeed, ref TempWheelSpeed, 3);
+			FileIO.SystemParametersInfo(105, TempWheelSpeed, ref TempWheelSpeed, SPIF_TELLALL);
 
-			FileIO.SystemParametersInfo(105, TempWheelSpeed, 0, 3);
+			FileIO.SystemParametersInfo(105, TempWheelSpeed, 0, SPIF_TELLALL);
 		}
 
 		/// <summary>
@@ -719,7 +719,7 @@ namespace G90Pro.Cmd
 		/// </summary>
 		public static void DoubleClickSetting(int CL)
 		{
-			FileIO.SystemParametersInfo(32, CL, 0, 3);
+			FileIO.SystemParametersInfo(32, CL, 0, SPIF_TELLALL);
 		}
 
 		public static void SetMousePrecision(bool IsPoint)
