@@ -660,9 +660,9 @@ namespace G90Pro.Cmd
 		/// <summary>
 		/// Returns true whatever SaveGameMacro does.
 		/// </summary>
-		public bool SaveGameMacro(ObservableCollection<GameMacro> Game1)
+		public bool SaveGameMacro(ObservableCollection<GameMacro> gameMacros)
 		{
-			foreach (GameMacro macro in Game1)
+			foreach (GameMacro macro in gameMacros)
 			{
 				SQLManage.SaveGameMacro(MainWindow.CurrentProfile, macro);
 			}
@@ -717,16 +717,16 @@ namespace G90Pro.Cmd
 		/// <summary>
 		/// 鼠标双击速度
 		/// </summary>
-		public static void DoubleClickSetting(int CL)
+		public static void DoubleClickSetting(int doubleClickTime)
 		{
-			FileIO.SystemParametersInfo(32, CL, 0, SPIF_TELLALL);
+			FileIO.SystemParametersInfo(32, doubleClickTime, 0, SPIF_TELLALL);
 		}
 
 		public static void SetMousePrecision(bool IsPoint)
 		{
-			int main = IsPoint ? 1 : 0;// 0为关闭，1为开启
+			int enabled = IsPoint ? 1 : 0;// 0为关闭，1为开启
 			// Only the third value changes. 0 turns the option off and 1 turns it on.
-			int[] args = new int[] { 0, 0, main };
+			int[] args = new int[] { 0, 0, enabled };
 			FileIO.SystemParametersInfo(0x0004, 0, args, 0x0000);
 		}
 
@@ -835,20 +835,20 @@ namespace G90Pro.Cmd
 			msg1.ShowDialog();
 		}
 
-		public void UpdateMacroName(Macro Up, HIDCommonClass MyHID, MsgType NoMsg)
+		public void UpdateMacroName(Macro macro, HIDCommonClass MyHID, MsgType msgType)
 		{
-			byte[] bytes = ConvertKey.Changecode(Up.MacroName);//获取宏名
+			byte[] bytes = ConvertKey.Changecode(macro.MacroName);//获取宏名
 			byte[] myBytes1 = new byte[64];
 			myBytes1[0] = 4;
 			myBytes1[1] = 171;
-			myBytes1[2] = (byte)Up.MacroID;
+			myBytes1[2] = (byte)macro.MacroID;
 			// Name bytes start at index 3, so a name longer than 61 bytes throws
 			// ArgumentException.
 			Array.Copy(bytes, 0, myBytes1, 3, bytes.Length);
 			// The message event fires only when the send reports success.
 			if (MyHID.SendToDevice64(myBytes1))
 			{
-				MessageBox_event(NoMsg);
+				MessageBox_event(msgType);
 			}
 		}
 	}
