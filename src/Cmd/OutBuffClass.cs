@@ -525,21 +525,21 @@ namespace G90Pro.Cmd
 			{
 				if (OffsetSuccess == 1)
 				{
-					bool FirstChangePag = true;
+					bool hasData = true;
 					PackIndex++;
-					int fz = 0;
-					int fm = 0;
+					int fullPacks = 0;
+					int packCount = 0;
 
 					// Data packets carry up to 56 payload bytes after a 7-byte header, so each
 					// fits the 64-byte report. Each call sends one packet, and PackIndex and
 					// offset carry the position between calls.
 					if (ListBoxItemPackList.Count > 56)
 					{
-						fz = ListBoxItemPackList.Count / 56;
-						fm = ListBoxItemPackList.Count % 56 == 0 ? fz : fz + 1;
+						fullPacks = ListBoxItemPackList.Count / 56;
+						packCount = ListBoxItemPackList.Count % 56 == 0 ? fullPacks : fullPacks + 1;
 					}
 					else
-						fm = 1;
+						packCount = 1;
 
 					byte[] myBytes1 = new byte[64];
 					myBytes1[0] = 4;
@@ -547,8 +547,8 @@ namespace G90Pro.Cmd
 					myBytes1[2] = (byte)MacroID;
 					myBytes1[3] = 0;
 					myBytes1[4] = (byte)PackIndex;
-					myBytes1[5] = (byte)fm;
-					if (PackIndex < fm)
+					myBytes1[5] = (byte)packCount;
+					if (PackIndex < packCount)
 					{
 						myBytes1[6] = 56;
 						for (int a = 0; a < myBytes1[6]; a++)
@@ -570,10 +570,10 @@ namespace G90Pro.Cmd
 						}
 						else
 						{
-							FirstChangePag = false;
+							hasData = false;
 						}
 					}
-					if (FirstChangePag)
+					if (hasData)
 					{
 						Debug.WriteLine("总包数" + myBytes1[5] + "     第" + myBytes1[4] + "包   有效数据" + myBytes1[6]);
 						MyHID.SendToDevice64(myBytes1);
@@ -660,9 +660,9 @@ namespace G90Pro.Cmd
 		/// <summary>
 		/// Returns true whatever SaveGameMacro does.
 		/// </summary>
-		public bool SaveGameMacro(ObservableCollection<GameMacro> Game1)
+		public bool SaveGameMacro(ObservableCollection<GameMacro> gameMacros)
 		{
-			foreach (GameMacro macro in Game1)
+			foreach (GameMacro macro in gameMacros)
 			{
 				SQLManage.SaveGameMacro(MainWindow.CurrentProfile, macro);
 			}
@@ -709,24 +709,24 @@ namespace G90Pro.Cmd
 		{
 			// A checked default sends -1 in place of the entered count.
 			if (CheckPag) TempWheelSpeed = -1;
-			FileIO.SystemParametersInfo(105, TempWheelSpeed, ref TempWheelSpeed, 3);
+			FileIO.SystemParametersInfo(105, TempWheelSpeed, ref TempWheelSpeed, SPIF_TELLALL);
 
-			FileIO.SystemParametersInfo(105, TempWheelSpeed, 0, 3);
+			FileIO.SystemParametersInfo(105, TempWheelSpeed, 0, SPIF_TELLALL);
 		}
 
 		/// <summary>
 		/// 鼠标双击速度
 		/// </summary>
-		public static void DoubleClickSetting(int CL)
+		public static void DoubleClickSetting(int doubleClickTime)
 		{
-			FileIO.SystemParametersInfo(32, CL, 0, 3);
+			FileIO.SystemParametersInfo(32, doubleClickTime, 0, SPIF_TELLALL);
 		}
 
 		public static void SetMousePrecision(bool IsPoint)
 		{
-			int main = IsPoint ? 1 : 0;// 0为关闭，1为开启
+			int enabled = IsPoint ? 1 : 0;// 0为关闭，1为开启
 			// Only the third value changes. 0 turns the option off and 1 turns it on.
-			int[] args = new int[] { 0, 0, main };
+			int[] args = new int[] { 0, 0, enabled };
 			FileIO.SystemParametersInfo(0x0004, 0, args, 0x0000);
 		}
 
@@ -747,19 +747,19 @@ namespace G90Pro.Cmd
 			{
 				if (OffsetSuccess == 1)
 				{
-					bool FirstChangePag = true;
+					bool hasData = true;
 					PackIndex++;
-					int fz = 0;
-					int fm = 0;
-					// With 120 items, fz is 2 and fm is 3: packets 1 and 2 carry 56 bytes and
+					int fullPacks = 0;
+					int packCount = 0;
+					// With 120 items, fullPacks is 2 and packCount is 3: packets 1 and 2 carry 56 bytes and
 					// packet 3 carries the last 8. With 56 or fewer items there is a single
 					// packet.
 					if (ListBoxItemPackList.Count > 56)
 					{
-						fz = ListBoxItemPackList.Count / 56;
-						fm = ListBoxItemPackList.Count % 56 == 0 ? fz : fz + 1;
+						fullPacks = ListBoxItemPackList.Count / 56;
+						packCount = ListBoxItemPackList.Count % 56 == 0 ? fullPacks : fullPacks + 1;
 					}
-					else fm = 1;
+					else packCount = 1;
 					byte[] myBytes = new byte[64];
 					myBytes[0] = 4;
 					myBytes[1] = 168;//发送宏数据
@@ -767,8 +767,8 @@ namespace G90Pro.Cmd
 					// This differs from DownMacro, which sends 0 in this byte.
 					myBytes[3] = 33;
 					myBytes[4] = (byte)PackIndex;
-					myBytes[5] = (byte)fm;
-					if (PackIndex < fm)
+					myBytes[5] = (byte)packCount;
+					if (PackIndex < packCount)
 					{
 						myBytes[6] = 56;
 						for (int a = 0; a < myBytes[6]; a++)
@@ -792,10 +792,10 @@ namespace G90Pro.Cmd
 						}
 						else
 						{
-							FirstChangePag = false;
+							hasData = false;
 						}
 					}
-					if (FirstChangePag)
+					if (hasData)
 					{
 						Debug.WriteLine("总包数" + myBytes[5] + "     第" + myBytes[4] + "包   有效数据" + myBytes[6]);
 						MyHID.SendToDevice64(myBytes);
@@ -835,20 +835,20 @@ namespace G90Pro.Cmd
 			msg1.ShowDialog();
 		}
 
-		public void UpdateMacroName(Macro Up, HIDCommonClass MyHID, MsgType NoMsg)
+		public void UpdateMacroName(Macro macro, HIDCommonClass MyHID, MsgType msgType)
 		{
-			byte[] bytes = ConvertKey.Changecode(Up.MacroName);//获取宏名
+			byte[] bytes = ConvertKey.Changecode(macro.MacroName);//获取宏名
 			byte[] myBytes1 = new byte[64];
 			myBytes1[0] = 4;
 			myBytes1[1] = 171;
-			myBytes1[2] = (byte)Up.MacroID;
+			myBytes1[2] = (byte)macro.MacroID;
 			// Name bytes start at index 3, so a name longer than 61 bytes throws
 			// ArgumentException.
 			Array.Copy(bytes, 0, myBytes1, 3, bytes.Length);
 			// The message event fires only when the send reports success.
 			if (MyHID.SendToDevice64(myBytes1))
 			{
-				MessageBox_event(NoMsg);
+				MessageBox_event(msgType);
 			}
 		}
 	}
