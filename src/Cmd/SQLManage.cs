@@ -1475,8 +1475,8 @@ namespace G90Pro.Cmd
             LightST.BreatherFrame = 0;
             LightST.LightBreather = 4;
             LightST.ColorCycleFrame = 0;
-            LightST.ColorIndex = (int)63;
-            LightST.CustomizeColorIndex = (int)63;
+            LightST.ColorIndex = 63;
+            LightST.CustomizeColorIndex = 63;
             // ColorBuff holds 21 bytes, filled below in seven groups of three.
             LightST.ColorBuff = new byte[21];
 
