@@ -71,8 +71,7 @@ namespace G90Pro.Cmd
             }
             // The returned table has one row per matching profile. OutProfile relies on the
             // Profile query giving exactly one row for an existing name.
-            DataTable Dt = QueryTable(Sql, new SQLiteParameter[] { new SQLiteParameter("@ProfileName", profileName) });
-            return Dt;
+            return QueryTable(Sql, new SQLiteParameter[] { new SQLiteParameter("@ProfileName", profileName) });
         }
         /// <summary>
         /// 查询操作
@@ -403,7 +402,6 @@ namespace G90Pro.Cmd
         {
             // The insert does not check for an existing row. SelectGameMacroInsert performs that
             // check. VALUES is positional, in the order ProfileName, MacroID, Data.
-            bool bl = false;
             SQLiteParameter[] sp = new SQLiteParameter[]
                  {
                             new SQLiteParameter("@ProfileName",DbType.String),
@@ -416,8 +414,7 @@ namespace G90Pro.Cmd
             sp[2].Value = Data;
 
             string sql = "Insert into GameMacroInfo values(@ProfileName,@MacroID,@Data)";
-            bl = ParamSaveData(sql, sp);
-            return bl;
+            return ParamSaveData(sql, sp);
         }
 
         /// <summary>
@@ -893,9 +890,7 @@ namespace G90Pro.Cmd
             // round trip.
             byte[] valueByte = Encoding.Default.GetBytes(StrData);
 
-            var dataobj = Compress(valueByte);//压缩数据
-
-            return dataobj;
+            return Compress(valueByte);//压缩数据
         }
         /// <summary>  
         /// 压缩数据  
@@ -1019,9 +1014,7 @@ namespace G90Pro.Cmd
             // there too.
             var dataObj = Decompress(Sour);
 
-            var data = Encoding.Default.GetString(dataObj);
-
-            return data;
+            return Encoding.Default.GetString(dataObj);
         }
         /// <summary>  
         /// json字符串转成对象  
@@ -1036,8 +1029,7 @@ namespace G90Pro.Cmd
             JsonSerializer serializer = new JsonSerializer();
             StringReader sr = new StringReader(json);
             object o = serializer.Deserialize(new JsonTextReader(sr), typeof(T));
-            T t = o as T;
-            return t;
+            return o as T;
         }
         /// <summary>
         /// 配置文件切换
@@ -1390,8 +1382,7 @@ namespace G90Pro.Cmd
             // The result is null when the JSON is not a DriverEntity.
             byte[] Data = File.ReadAllBytes(Path);
             string data = DeSerializeDataToString(Data);
-            DriverEntity MyPro = DeserializeJsonToObject<DriverEntity>(data);
-            return MyPro;
+            return DeserializeJsonToObject<DriverEntity>(data);
         }
         /// <summary>
         /// 添加数据
@@ -1727,13 +1718,11 @@ namespace G90Pro.Cmd
                 Resource.Dispose();
                 // GetBuffer returns the stream's whole internal array, which can be longer than
                 // the bitmap written into it. The BMP header records the real image size.
-                byte[] buffer = ms.GetBuffer();
-                o = buffer;
+                o = ms.GetBuffer();
             }
             else
             {
-                byte[] buffer = Input;
-                MemoryStream ms = new MemoryStream(buffer);
+                MemoryStream ms = new MemoryStream(Input);
                 // GDI+ needs the source stream to stay open for as long as a Bitmap loaded with
                 // Image.FromStream is in use, so ms is not closed here. Input that is not image
                 // data throws ArgumentException.
