@@ -657,10 +657,10 @@ namespace G90Pro.Cmd
             // DPIData holds the four values separated by single spaces, for example "2 5 7 8".
             // OutProfile splits it on ' ' and expects exactly four Int16 values, so the separator
             // and count must stay fixed.
-            string str = MyDirEntity.DPI1_X + " " + MyDirEntity.DPI2_X + " " + MyDirEntity.DPI3_X + " " + MyDirEntity.DPI4_X;
+            string dpiData = MyDirEntity.DPI1_X + " " + MyDirEntity.DPI2_X + " " + MyDirEntity.DPI3_X + " " + MyDirEntity.DPI4_X;
             string sql = string.Format("UPDATE Profile SET " 
                 +" DPIData='{0}',DPISwicth='{1}',DPILevel='{2}' "
-                  + " WHERE ProfileName = @ProfileName",str, MyDirEntity.DPISwitch, MyDirEntity.CurrentDPILv);
+                  + " WHERE ProfileName = @ProfileName",dpiData, MyDirEntity.DPISwitch, MyDirEntity.CurrentDPILv);
             using (SQLiteConnection conn = new SQLiteConnection(scsb.ConnectionString))
             {
                 conn.Open();
@@ -1266,7 +1266,7 @@ namespace G90Pro.Cmd
             // The profile must exist. Rows[0] throws on an empty table, and a NULL Light or Icon
             // column makes the byte[] casts throw.
             var light = (byte[])dt.Rows[0]["Light"];
-            var light1 = SQLManage.DeSerializeDataToString(light);
+            var lightJson = SQLManage.DeSerializeDataToString(light);
             // DPIData must hold four space-separated numbers, as SaveDPI and UpdateAll write it.
             // Fewer parts throw IndexOutOfRangeException below.
             string[] StrDPI = dt.Rows[0]["DPIData"].ToString().Split(' ');
@@ -1287,7 +1287,7 @@ namespace G90Pro.Cmd
             MyDirEntity.linkName = Convert.ToString(dt.Rows[0]["linkName"]);
             MyDirEntity.ProfileIcon = (byte[])dt.Rows[0]["Icon"];
             MyDirEntity.MacroList = mlist;
-            MyDirEntity.Light_Setting = SQLManage.DeserializeJsonToObject<LightSetting>(light1);
+            MyDirEntity.Light_Setting = SQLManage.DeserializeJsonToObject<LightSetting>(lightJson);
             // The keys are appended in the fixed order Left, Right, Mid, Forward, Back, Increase,
             // Reduce, RollerUp, RollerDown, so that InsertProfile can map indices 0 to 8 back to
             // the same columns. Convert.ToByte throws for stored values above 255.
@@ -1699,16 +1699,16 @@ namespace G90Pro.Cmd
         /// <summary>
         ///对图片数据进行操作
         /// </summary>
-        /// <param name="Point">TRUE为默认图片 FALSE　为图片数据数组情况</param>
+        /// <param name="UseDefaultImage">TRUE为默认图片 FALSE　为图片数据数组情况</param>
         /// <param name="Input"></param>
         /// <returns></returns>
-        public static object ConvertData(bool Point, byte[] Input)
+        public static object ConvertData(bool UseDefaultImage, byte[] Input)
         {
-            // The return type depends on Point. With true, it is a byte[] of the default image in
+            // The return type depends on UseDefaultImage. With true, it is a byte[] of the default image in
             // BMP format. With false, it is whatever TaskForm.ChangeBitmapToImageSource returns
             // for the decoded input, so callers must cast to match the flag they pass.
             object o = null;
-            if (Point)
+            if (UseDefaultImage)
             {
                 Bitmap Resource = Properties.Resources.本地;
                 Bitmap DefaultMap = new Bitmap(Resource);
