@@ -242,15 +242,15 @@ namespace G90Pro.Cmd
         public string[] GetLanguageList()
         {
             //检测系统语言版本
-            string str = string.Empty;
+            string lanFilePath = string.Empty;
 
-            string a = string.Empty;
+            string lanFileName = string.Empty;
 
             // Refreshes CurrentLan from the registry. GetRegistryLan also returns it as the
             // fallback when no key is found.
             CurrentLan = GetRegistryLan();
 
-            a = CurrentLan + ".ini";
+            lanFileName = CurrentLan + ".ini";
 
             // Only the exact strings Chinese and English set layout values. Any other value leaves
             // the previous values and still loads the matching .ini file. On a first call those
@@ -306,13 +306,13 @@ namespace G90Pro.Cmd
             // ...\MouseDriver\LanguageFile\English.ini, otherwise the same name under the bundled
             // LanguageFile folder.
             if (m_sLanFolderDir.Length > 0)
-                str = m_sLanFolderDir + "\\" + a;
+                lanFilePath = m_sLanFolderDir + "\\" + lanFileName;
             else
-                str = LanFolderDir + "\\" + a;
+                lanFilePath = LanFolderDir + "\\" + lanFileName;
             XmlDocument xDoc = new XmlDocument();
             // Throws if there is no file for the language. The array is replaced, so its length
             // becomes the file's line count rather than 142.
-            liCurrentLan = File.ReadAllLines(str);
+            liCurrentLan = File.ReadAllLines(lanFilePath);
             return liCurrentLan;
         }
 
