@@ -490,7 +490,7 @@ namespace G90Pro.Cmd
         /// <returns></returns>
         public bool InputMacro(string InpuatPath, MacroMain MacroMain)
         {
-            bool flage = false;
+            bool imported = false;
             XmlDocument xdoc = new XmlDocument();
             // A null resolver stops external resources named in the file, such as a DTD, from
             // being fetched.
@@ -536,7 +536,7 @@ namespace G90Pro.Cmd
                         });
                     }
 
-                    flage = true;
+                    imported = true;
                     // Called only after all layers have been added to MacroMain.MacroLayers.
                     MacroMain.MacroDataListBendXml();
 
@@ -546,7 +546,7 @@ namespace G90Pro.Cmd
                 }
             }
 
-            return flage;
+            return imported;
         }
         //导入宏数据
         public List<Macro> ReaderMacro(string InpuatPath)
@@ -604,26 +604,26 @@ namespace G90Pro.Cmd
         /// </summary>
         public int AddMacroID()
         {
-            int num = 1;
-            bool temp = true;
+            int freeID = 1;
+            bool isFree = true;
             for (int i = 1; i <= 100; i++)
             {
-                temp = true;
+                isFree = true;
                 foreach (Macro item in MacroMain.MarcoNames)
                 {
                     if (i == item.MacroID)
                     {
-                        temp = false;
+                        isFree = false;
                         break;
                     }
                 }
-                if (temp == true)
+                if (isFree == true)
                 {
-                    num = i;
+                    freeID = i;
                     break;
                 }
             }
-            return num;
+            return freeID;
         }
 
         /// <summary>
