@@ -383,11 +383,11 @@ namespace G90Pro.Cmd
         /// <summary>
         /// 导出宏数据
         /// </summary>
-        /// <param name="OupPath">导出路径</param>
+        /// <param name="OutputPath">导出路径</param>
         /// <param name="m">宏实体</param>
-        /// <param name="ListBoxitem">listbox控件(数据)</param>
+        /// <param name="DataListBox">listbox控件(数据)</param>
         /// <returns></returns>
-        public bool OutputMacro(string OupPath, Macro m, ListBox ListBoxitem)
+        public bool OutputMacro(string OutputPath, Macro m, ListBox DataListBox)
         {
             //拷贝资料到路径
             //界面宏
@@ -399,7 +399,7 @@ namespace G90Pro.Cmd
                 // Creates the file or truncates an existing one, then closes the handle so Save
                 // can open it. If a later step throws, false is returned and the file may be left
                 // empty.
-                File.Create(OupPath).Close();
+                File.Create(OutputPath).Close();
 
                 xdoc.AppendChild(xdoc.CreateXmlDeclaration("1.0", "utf-8", ""));
 
@@ -432,7 +432,7 @@ namespace G90Pro.Cmd
 
                 
 
-                foreach (var item in ListBoxitem.Items)
+                foreach (var item in DataListBox.Items)
                 {
                     XmlElement xmlLayerItem = xdoc.CreateElement("LayerItem");
                     XmlElement xmlID = xdoc.CreateElement("ID");
@@ -472,7 +472,7 @@ namespace G90Pro.Cmd
 
                 xdoc.AppendChild(Root);
 
-                xdoc.Save(OupPath);
+                xdoc.Save(OutputPath);
 
             }
             catch (Exception)
@@ -485,10 +485,10 @@ namespace G90Pro.Cmd
         /// <summary>
         /// 导入宏数据
         /// </summary>
-        /// <param name="InpuatPath">导入路径</param>
+        /// <param name="InputPath">导入路径</param>
         /// <param name="MacroMain">宏主界面对象</param>
         /// <returns></returns>
-        public bool InputMacro(string InpuatPath, MacroMain MacroMain)
+        public bool InputMacro(string InputPath, MacroMain MacroMain)
         {
             bool imported = false;
             XmlDocument xdoc = new XmlDocument();
@@ -498,7 +498,7 @@ namespace G90Pro.Cmd
             // This is not inside a try, so a missing file, malformed XML, a missing child element,
             // or a number outside Int16 range (or byte range for KeyValue) throws to the caller. A
             // failure while reading the layers happens after AddMacro has already run.
-            xdoc.Load(InpuatPath);
+            xdoc.Load(InputPath);
 
             // The // paths take the first Macro and Data elements anywhere in the document, so
             // only one macro is read per file.
@@ -549,12 +549,12 @@ namespace G90Pro.Cmd
             return imported;
         }
         //导入宏数据
-        public List<Macro> ReaderMacro(string InpuatPath)
+        public List<Macro> ReaderMacro(string InputPath)
         {
             List<Macro> MList = new List<Macro>();
             XmlDocument xdoc = new XmlDocument();
             xdoc.XmlResolver = null;
-            xdoc.Load(InpuatPath);
+            xdoc.Load(InputPath);
 
             Macro m = null;
 
