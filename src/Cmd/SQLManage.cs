@@ -315,9 +315,9 @@ namespace G90Pro.Cmd
                         break;
                     case SaveMacroType.UpMacroItemData:
 
-                        MacroDatas ADatas = new MacroDatas();
-                        ADatas.MacroLayers = MacroLayers;
-                        byte[] MADData = SerializeObjectToData(ADatas);
+                        MacroDatas updateDatas = new MacroDatas();
+                        updateDatas.MacroLayers = MacroLayers;
+                        byte[] updateBlob = SerializeObjectToData(updateDatas);
                         sp = new SQLiteParameter[]
                             {
                             new SQLiteParameter("@MacroID",DbType.Int32),
@@ -331,7 +331,7 @@ namespace G90Pro.Cmd
                         sql = "Update MacroInfo set MacroData=@MacroData where MacroName=@MacroName and MacroID=@MacroID and ProfileName=@ProfileName";
                         sp[0].Value = NewMacro.MacroID;
                         sp[1].Value = NewMacro.MacroName;
-                        sp[2].Value = MADData;
+                        sp[2].Value = updateBlob;
                         sp[3].Value = ProfileName;
                         break;
                 }
