@@ -242,15 +242,15 @@ namespace G90Pro.Cmd
         public string[] GetLanguageList()
         {
             //检测系统语言版本
-            string str = string.Empty;
+            string lanFilePath = string.Empty;
 
-            string a = string.Empty;
+            string lanFileName = string.Empty;
 
             // Refreshes CurrentLan from the registry. GetRegistryLan also returns it as the
             // fallback when no key is found.
             CurrentLan = GetRegistryLan();
 
-            a = CurrentLan + ".ini";
+            lanFileName = CurrentLan + ".ini";
 
             // Only the exact strings Chinese and English set layout values. Any other value leaves
             // the previous values and still loads the matching .ini file. On a first call those
@@ -306,13 +306,13 @@ namespace G90Pro.Cmd
             // ...\MouseDriver\LanguageFile\English.ini, otherwise the same name under the bundled
             // LanguageFile folder.
             if (m_sLanFolderDir.Length > 0)
-                str = m_sLanFolderDir + "\\" + a;
+                lanFilePath = m_sLanFolderDir + "\\" + lanFileName;
             else
-                str = LanFolderDir + "\\" + a;
+                lanFilePath = LanFolderDir + "\\" + lanFileName;
             XmlDocument xDoc = new XmlDocument();
             // Throws if there is no file for the language. The array is replaced, so its length
             // becomes the file's line count rather than 142.
-            liCurrentLan = File.ReadAllLines(str);
+            liCurrentLan = File.ReadAllLines(lanFilePath);
             return liCurrentLan;
         }
 
@@ -383,11 +383,11 @@ namespace G90Pro.Cmd
         /// <summary>
         /// 导出宏数据
         /// </summary>
-        /// <param name="OupPath">导出路径</param>
+        /// <param name="OutputPath">导出路径</param>
         /// <param name="m">宏实体</param>
-        /// <param name="ListBoxitem">listbox控件(数据)</param>
+        /// <param name="DataListBox">listbox控件(数据)</param>
         /// <returns></returns>
-        public bool OutputMacro(string OupPath, Macro m, ListBox ListBoxitem)
+        public bool OutputMacro(string OutputPath, Macro m, ListBox DataListBox)
         {
             //拷贝资料到路径
             //界面宏
@@ -399,7 +399,7 @@ namespace G90Pro.Cmd
                 // Creates the file or truncates an existing one, then closes the handle so Save
                 // can open it. If a later step throws, false is returned and the file may be left
                 // empty.
-                File.Create(OupPath).Close();
+                File.Create(OutputPath).Close();
 
                 xdoc.AppendChild(xdoc.CreateXmlDeclaration("1.0", "utf-8", ""));
 
@@ -432,7 +432,7 @@ namespace G90Pro.Cmd
 
                 
 
-                foreach (var item in ListBoxitem.Items)
+                foreach (var item in DataListBox.Items)
                 {
                     XmlElement xmlLayerItem = xdoc.CreateElement("LayerItem");
                     XmlElement xmlID = xdoc.CreateElement("ID");
@@ -472,7 +472,7 @@ namespace G90Pro.Cmd
 
                 xdoc.AppendChild(Root);
 
-                xdoc.Save(OupPath);
+                xdoc.Save(OutputPath);
 
             }
             catch (Exception)
@@ -485,12 +485,12 @@ namespace G90Pro.Cmd
         /// <summary>
         /// 导入宏数据
         /// </summary>
-        /// <param name="InpuatPath">导入路径</param>
+        /// <param name="InputPath">导入路径</param>
         /// <param name="MacroMain">宏主界面对象</param>
         /// <returns></returns>
-        public bool InputMacro(string InpuatPath, MacroMain MacroMain)
+        public bool InputMacro(string InputPath, MacroMain MacroMain)
         {
-            bool flage = false;
+            bool imported = false;
             XmlDocument xdoc = new XmlDocument();
             // A null resolver stops external resources named in the file, such as a DTD, from
             // being fetched.
@@ -498,7 +498,7 @@ namespace G90Pro.Cmd
             // This is not inside a try, so a missing file, malformed XML, a missing child element,
             // or a number outside Int16 range (or byte range for KeyValue) throws to the caller. A
             // failure while reading the layers happens after AddMacro has already run.
-            xdoc.Load(InpuatPath);
+            xdoc.Load(InputPath);
 
             // The // paths take the first Macro and Data elements anywhere in the document, so
             // only one macro is read per file.
@@ -536,7 +536,7 @@ namespace G90Pro.Cmd
                         });
                     }
 
-                    flage = true;
+                    imported = true;
                     // Called only after all layers have been added to MacroMain.MacroLayers.
                     MacroMain.MacroDataListBendXml();
 
@@ -546,15 +546,15 @@ namespace G90Pro.Cmd
                 }
             }
 
-            return flage;
+            return imported;
         }
         //导入宏数据
-        public List<Macro> ReaderMacro(string InpuatPath)
+        public List<Macro> ReaderMacro(string InputPath)
         {
             List<Macro> MList = new List<Macro>();
             XmlDocument xdoc = new XmlDocument();
             xdoc.XmlResolver = null;
-            xdoc.Load(InpuatPath);
+            xdoc.Load(InputPath);
 
             Macro m = null;
 
@@ -604,26 +604,26 @@ namespace G90Pro.Cmd
         /// </summary>
         public int AddMacroID()
         {
-            int num = 1;
-            bool temp = true;
+            int freeID = 1;
+            bool isFree = true;
             for (int i = 1; i <= 100; i++)
             {
-                temp = true;
+                isFree = true;
                 foreach (Macro item in MacroMain.MarcoNames)
                 {
                     if (i == item.MacroID)
                     {
-                        temp = false;
+                        isFree = false;
                         break;
                     }
                 }
-                if (temp == true)
+                if (isFree == true)
                 {
-                    num = i;
+                    freeID = i;
                     break;
                 }
             }
-            return num;
+            return freeID;
         }
 
         /// <summary>

@@ -71,8 +71,7 @@ namespace G90Pro.Cmd
             }
             // The returned table has one row per matching profile. OutProfile relies on the
             // Profile query giving exactly one row for an existing name.
-            DataTable Dt = QueryTable(Sql, new SQLiteParameter[] { new SQLiteParameter("@ProfileName", profileName) });
-            return Dt;
+            return QueryTable(Sql, new SQLiteParameter[] { new SQLiteParameter("@ProfileName", profileName) });
         }
         /// <summary>
         /// 查询操作
@@ -316,9 +315,9 @@ namespace G90Pro.Cmd
                         break;
                     case SaveMacroType.UpMacroItemData:
 
-                        MacroDatas ADatas = new MacroDatas();
-                        ADatas.MacroLayers = MacroLayers;
-                        byte[] MADData = SerializeObjectToData(ADatas);
+                        MacroDatas updateDatas = new MacroDatas();
+                        updateDatas.MacroLayers = MacroLayers;
+                        byte[] updateBlob = SerializeObjectToData(updateDatas);
                         sp = new SQLiteParameter[]
                             {
                             new SQLiteParameter("@MacroID",DbType.Int32),
@@ -332,7 +331,7 @@ namespace G90Pro.Cmd
                         sql = "Update MacroInfo set MacroData=@MacroData where MacroName=@MacroName and MacroID=@MacroID and ProfileName=@ProfileName";
                         sp[0].Value = NewMacro.MacroID;
                         sp[1].Value = NewMacro.MacroName;
-                        sp[2].Value = MADData;
+                        sp[2].Value = updateBlob;
                         sp[3].Value = ProfileName;
                         break;
                 }
@@ -403,7 +402,6 @@ namespace G90Pro.Cmd
         {
             // The insert does not check for an existing row. SelectGameMacroInsert performs that
             // check. VALUES is positional, in the order ProfileName, MacroID, Data.
-            bool bl = false;
             SQLiteParameter[] sp = new SQLiteParameter[]
                  {
                             new SQLiteParameter("@ProfileName",DbType.String),
@@ -416,8 +414,7 @@ namespace G90Pro.Cmd
             sp[2].Value = Data;
 
             string sql = "Insert into GameMacroInfo values(@ProfileName,@MacroID,@Data)";
-            bl = ParamSaveData(sql, sp);
-            return bl;
+            return ParamSaveData(sql, sp);
         }
 
         /// <summary>
@@ -660,10 +657,10 @@ namespace G90Pro.Cmd
             // DPIData holds the four values separated by single spaces, for example "2 5 7 8".
             // OutProfile splits it on ' ' and expects exactly four Int16 values, so the separator
             // and count must stay fixed.
-            string str = MyDirEntity.DPI1_X + " " + MyDirEntity.DPI2_X + " " + MyDirEntity.DPI3_X + " " + MyDirEntity.DPI4_X;
+            string dpiData = MyDirEntity.DPI1_X + " " + MyDirEntity.DPI2_X + " " + MyDirEntity.DPI3_X + " " + MyDirEntity.DPI4_X;
             string sql = string.Format("UPDATE Profile SET " 
                 +" DPIData='{0}',DPISwicth='{1}',DPILevel='{2}' "
-                  + " WHERE ProfileName = @ProfileName",str, MyDirEntity.DPISwitch, MyDirEntity.CurrentDPILv);
+                  + " WHERE ProfileName = @ProfileName",dpiData, MyDirEntity.DPISwitch, MyDirEntity.CurrentDPILv);
             using (SQLiteConnection conn = new SQLiteConnection(scsb.ConnectionString))
             {
                 conn.Open();
@@ -893,9 +890,7 @@ namespace G90Pro.Cmd
             // round trip.
             byte[] valueByte = Encoding.Default.GetBytes(StrData);
 
-            var dataobj = Compress(valueByte);//压缩数据
-
-            return dataobj;
+            return Compress(valueByte);//压缩数据
         }
         /// <summary>  
         /// 压缩数据  
@@ -1019,9 +1014,7 @@ namespace G90Pro.Cmd
             // there too.
             var dataObj = Decompress(Sour);
 
-            var data = Encoding.Default.GetString(dataObj);
-
-            return data;
+            return Encoding.Default.GetString(dataObj);
         }
         /// <summary>  
         /// json字符串转成对象  
@@ -1036,8 +1029,7 @@ namespace G90Pro.Cmd
             JsonSerializer serializer = new JsonSerializer();
             StringReader sr = new StringReader(json);
             object o = serializer.Deserialize(new JsonTextReader(sr), typeof(T));
-            T t = o as T;
-            return t;
+            return o as T;
         }
         /// <summary>
         /// 配置文件切换
@@ -1274,7 +1266,7 @@ namespace G90Pro.Cmd
             // The profile must exist. Rows[0] throws on an empty table, and a NULL Light or Icon
             // column makes the byte[] casts throw.
             var light = (byte[])dt.Rows[0]["Light"];
-            var light1 = SQLManage.DeSerializeDataToString(light);
+            var lightJson = SQLManage.DeSerializeDataToString(light);
             // DPIData must hold four space-separated numbers, as SaveDPI and UpdateAll write it.
             // Fewer parts throw IndexOutOfRangeException below.
             string[] StrDPI = dt.Rows[0]["DPIData"].ToString().Split(' ');
@@ -1295,7 +1287,7 @@ namespace G90Pro.Cmd
             MyDirEntity.linkName = Convert.ToString(dt.Rows[0]["linkName"]);
             MyDirEntity.ProfileIcon = (byte[])dt.Rows[0]["Icon"];
             MyDirEntity.MacroList = mlist;
-            MyDirEntity.Light_Setting = SQLManage.DeserializeJsonToObject<LightSetting>(light1);
+            MyDirEntity.Light_Setting = SQLManage.DeserializeJsonToObject<LightSetting>(lightJson);
             // The keys are appended in the fixed order Left, Right, Mid, Forward, Back, Increase,
             // Reduce, RollerUp, RollerDown, so that InsertProfile can map indices 0 to 8 back to
             // the same columns. Convert.ToByte throws for stored values above 255.
@@ -1390,8 +1382,7 @@ namespace G90Pro.Cmd
             // The result is null when the JSON is not a DriverEntity.
             byte[] Data = File.ReadAllBytes(Path);
             string data = DeSerializeDataToString(Data);
-            DriverEntity MyPro = DeserializeJsonToObject<DriverEntity>(data);
-            return MyPro;
+            return DeserializeJsonToObject<DriverEntity>(data);
         }
         /// <summary>
         /// 添加数据
@@ -1475,8 +1466,8 @@ namespace G90Pro.Cmd
             LightST.BreatherFrame = 0;
             LightST.LightBreather = 4;
             LightST.ColorCycleFrame = 0;
-            LightST.ColorIndex = (int)63;
-            LightST.CustomizeColorIndex = (int)63;
+            LightST.ColorIndex = 63;
+            LightST.CustomizeColorIndex = 63;
             // ColorBuff holds 21 bytes, filled below in seven groups of three.
             LightST.ColorBuff = new byte[21];
 
@@ -1708,16 +1699,16 @@ namespace G90Pro.Cmd
         /// <summary>
         ///对图片数据进行操作
         /// </summary>
-        /// <param name="Point">TRUE为默认图片 FALSE　为图片数据数组情况</param>
+        /// <param name="UseDefaultImage">TRUE为默认图片 FALSE　为图片数据数组情况</param>
         /// <param name="Input"></param>
         /// <returns></returns>
-        public static object ConvertData(bool Point, byte[] Input)
+        public static object ConvertData(bool UseDefaultImage, byte[] Input)
         {
-            // The return type depends on Point. With true, it is a byte[] of the default image in
+            // The return type depends on UseDefaultImage. With true, it is a byte[] of the default image in
             // BMP format. With false, it is whatever TaskForm.ChangeBitmapToImageSource returns
             // for the decoded input, so callers must cast to match the flag they pass.
             object o = null;
-            if (Point)
+            if (UseDefaultImage)
             {
                 Bitmap Resource = Properties.Resources.本地;
                 Bitmap DefaultMap = new Bitmap(Resource);
@@ -1727,13 +1718,11 @@ namespace G90Pro.Cmd
                 Resource.Dispose();
                 // GetBuffer returns the stream's whole internal array, which can be longer than
                 // the bitmap written into it. The BMP header records the real image size.
-                byte[] buffer = ms.GetBuffer();
-                o = buffer;
+                o = ms.GetBuffer();
             }
             else
             {
-                byte[] buffer = Input;
-                MemoryStream ms = new MemoryStream(buffer);
+                MemoryStream ms = new MemoryStream(Input);
                 // GDI+ needs the source stream to stay open for as long as a Bitmap loaded with
                 // Image.FromStream is in use, so ms is not closed here. Input that is not image
                 // data throws ArgumentException.
