@@ -374,8 +374,8 @@ namespace G90Pro
             try
             {
                 String[] vidpid = myConfig.Rows[0]["VIDPID"].ToString().Split(',');
-                MyHID.MouseVID = Convert.ToInt16(vidpid[0].ToString(), 16);
-                MyHID.MousePID = Convert.ToInt16(vidpid[1].ToString(), 16);
+                MyHID.MouseVID = Convert.ToInt16(vidpid[0], 16);
+                MyHID.MousePID = Convert.ToInt16(vidpid[1], 16);
 
             }
             catch (Exception)
@@ -1160,10 +1160,10 @@ namespace G90Pro
 
                 // WheelPage 1 means page scrolling and any other value means line scrolling.
                 // MouseSpeedaccuracy 0 turns precision off and any other value turns it on.
-                OutBuffClass.WheelSetting(tempData.WheelPage == 1 ? true : false, (int)tempData.WheelSpeed);
-                OutBuffClass.DoubleClickSetting((int)tempData.DoubleClick);
+                OutBuffClass.WheelSetting(tempData.WheelPage == 1 ? true : false, tempData.WheelSpeed);
+                OutBuffClass.DoubleClickSetting(tempData.DoubleClick);
                 OutBuffClass.SetMousePrecision((tempData.MouseSpeedaccuracy == 0 ? false : true));
-                OutBuffClass.SetMousePointParam((int)tempData.MousePoint);
+                OutBuffClass.SetMousePointParam(tempData.MousePoint);
 
                 // This is saved last, so an exception anywhere above skips recording this profile
                 // as switched.
@@ -1848,10 +1848,10 @@ namespace G90Pro
         }
         public void DefaultSystemSetting()
         {
-            OutBuffClass.WheelSetting(MyDirEntity.WheelPage == 1 ? true : false, (int)MyDirEntity.WheelSpeed);
-            OutBuffClass.DoubleClickSetting((int)MyDirEntity.DoubleClick);
+            OutBuffClass.WheelSetting(MyDirEntity.WheelPage == 1 ? true : false, MyDirEntity.WheelSpeed);
+            OutBuffClass.DoubleClickSetting(MyDirEntity.DoubleClick);
             OutBuffClass.SetMousePrecision((MyDirEntity.MouseSpeedaccuracy == 0 ? false : true));
-            OutBuffClass.SetMousePointParam((int)MyDirEntity.MousePoint);
+            OutBuffClass.SetMousePointParam(MyDirEntity.MousePoint);
         }
         #region 界面TAB切换
         /// <summary>
