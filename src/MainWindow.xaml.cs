@@ -126,8 +126,7 @@ namespace G90Pro
         {
             System.Drawing.Bitmap bitmap = Properties.Resources.鼠标icon;
             IntPtr hicon = bitmap.GetHicon();
-            System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(hicon);
-            return icon;
+            return System.Drawing.Icon.FromHandle(hicon);
         }
         #endregion
         #region 绑定事件
@@ -402,11 +401,10 @@ namespace G90Pro
 
         public ImageSource ConventIcon(System.Drawing.Icon myIcon)
         {
-            var imageSource = Imaging.CreateBitmapSourceFromHIcon(
+            return Imaging.CreateBitmapSourceFromHIcon(
                              myIcon.Handle,
                              Int32Rect.Empty,
                              System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-            return imageSource;
 
         }
 
@@ -1490,8 +1488,7 @@ namespace G90Pro
         /// </summary>
         public void checkPro()
         {
-            DataTable mDt = new DataTable();
-            mDt = SQLManage.SelectData(null, SQLManage.SaveType.ProfileAppSwicth, null);
+            DataTable mDt = SQLManage.SelectData(null, SQLManage.SaveType.ProfileAppSwicth, null);
             if (mDt.Rows.Count > 0)
             {
                 for (int i = 0; i < mDt.Rows.Count; i++)
@@ -1550,15 +1547,13 @@ namespace G90Pro
 
             if (openFileDialog1.ShowDialog() == true)
             {
-                Boolean checkString = true;
-                int statrupPro = 0;
                 //绑定程序
                 string chooseProgram = System.IO.Path.GetFileName(openFileDialog1.FileName);
                 DataRowView mrdv = ComProileSwicth.list.SelectedItem as DataRowView;
 
-                mrdv["IsChooseLink"] = checkString;
+                mrdv["IsChooseLink"] = true;
                 mrdv["linkName"] = chooseProgram;
-                mrdv["PID"] = statrupPro;
+                mrdv["PID"] = 0;
 
                 if (SQLManage.UpdateProfileAppCheck(mrdv))
                     tbl_lb.Text = chooseProgram;
@@ -1574,16 +1569,13 @@ namespace G90Pro
         /// </summary>
         public void NotCheckApp()
         {
-            Boolean checkString = false;
-
-            int statrupPro = 0;
             string chooseProgram = string.Empty;
 
             DataRowView mrdv = ComProileSwicth.list.SelectedItem as DataRowView;
 
-            mrdv["IsChooseLink"] = checkString;
+            mrdv["IsChooseLink"] = false;
             mrdv["linkName"] = chooseProgram;
-            mrdv["PID"] = statrupPro;
+            mrdv["PID"] = 0;
 
             if (SQLManage.UpdateProfileAppCheck(mrdv))
                 tbl_lb.Text = MyXml.liCurrentLan[14];
@@ -1655,10 +1647,8 @@ namespace G90Pro
                 if (OutProfile.ShowDialog() == true)
                 {
                     string myInputFile = OutProfile.FileName;
-                    string mStr = myInputFile;
                     string ProfileName = Path.GetFileNameWithoutExtension(OutProfile.FileName);
-                    DriverEntity mDriverE = new DriverEntity();
-                    mDriverE = SQLManage.InputProfile(mStr);
+                    DriverEntity mDriverE = SQLManage.InputProfile(myInputFile);
                     ProfileName = mDriverE.ProfileName;
                     foreach (DataRow dr in MyDataTable.Rows)
                     {
@@ -1862,7 +1852,6 @@ namespace G90Pro
             tabMain.SelectedIndex = Convert.ToInt16((sender as RadioButton).Tag);
 
           
-            ImageBrush mbrush = new ImageBrush();
             if (tabMain.SelectedIndex > 0)
             {
                 ProfileGrid.Visibility = System.Windows.Visibility.Hidden;
@@ -1877,7 +1866,6 @@ namespace G90Pro
 
         private void imageButton_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            string Txet = string.Empty;
             imageButton mimagebutton = sender as imageButton;
             switch (Convert.ToInt16(mimagebutton.Tag))
             {
