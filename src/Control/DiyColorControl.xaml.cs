@@ -137,13 +137,13 @@ namespace G90Pro.Control
                     MyListBorder[index].Background = myColorList[index].Sb;
                 }
                 // 鼠标轻按数据绑定
-                BindingDataManager.BindMouseLightData_2(myColorList[0], "Sb", b1, System.Windows.Controls.Border.BackgroundProperty);
-                BindingDataManager.BindMouseLightData_2(myColorList[1], "Sb", b2, System.Windows.Controls.Border.BackgroundProperty);
-                BindingDataManager.BindMouseLightData_2(myColorList[2], "Sb", b3, System.Windows.Controls.Border.BackgroundProperty);
-                BindingDataManager.BindMouseLightData_2(myColorList[3], "Sb", b4, System.Windows.Controls.Border.BackgroundProperty);
-                BindingDataManager.BindMouseLightData_2(myColorList[4], "Sb", b5, System.Windows.Controls.Border.BackgroundProperty);
-                BindingDataManager.BindMouseLightData_2(myColorList[5], "Sb", b6, System.Windows.Controls.Border.BackgroundProperty);
-                BindingDataManager.BindMouseLightData_2(myColorList[6], "Sb", b7, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[0], "Sb", b1, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[1], "Sb", b2, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[2], "Sb", b3, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[3], "Sb", b4, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[4], "Sb", b5, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[5], "Sb", b6, System.Windows.Controls.Border.BackgroundProperty);
+                BindingDataManager.BindMouseLightDataOneWay(myColorList[6], "Sb", b7, System.Windows.Controls.Border.BackgroundProperty);
             }
             catch (Exception)
             {

@@ -33,7 +33,7 @@ namespace G90Pro.Help
         /// OneWay: source changes reach the control only. The UpdateSourceTrigger setting has no
         /// effect in this mode.
         /// </summary>
-        public static void BindMouseLightData_2(object SourceObjec, string VarName, DependencyObject BeBindCtrl, DependencyProperty PropertyType)
+        public static void BindMouseLightDataOneWay(object SourceObjec, string VarName, DependencyObject BeBindCtrl, DependencyProperty PropertyType)
         {
             Binding myBinding;
             myBinding = new Binding()
