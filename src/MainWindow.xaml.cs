@@ -1376,7 +1376,7 @@ namespace G90Pro
             {
                 while (true)
                 {
-                    Reflectiondll();
+                    ShowNews();
                     Thread.Sleep(20000);
                 }
             }
@@ -1446,7 +1446,7 @@ namespace G90Pro
         /// UpServer is created once and reused. Exceptions are swallowed so the 20 s polling loop
         /// keeps running.
         /// </summary>
-        public void Reflectiondll()
+        public void ShowNews()
         {
             try
             {

@@ -8,7 +8,7 @@ namespace Tests
 {
     /// <summary>
     /// The update library's replacement answered as MainWindow reads it (GetUPUserInfro,
-    /// Reflectiondll), against a service folder made for each test.
+    /// ShowNews), against a service folder made for each test.
     /// </summary>
     public class UpdateTests : IDisposable
     {
