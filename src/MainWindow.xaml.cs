@@ -230,7 +230,7 @@ namespace G90Pro
 
             CreateGetProfileThread();
 
-            CreateGetAccountThread();
+            CreateCheckAppThread();
 
             Fonts();
         }
@@ -1307,7 +1307,7 @@ namespace G90Pro
         /// <summary>
         /// 创建Profile程序检测线程
         /// </summary>
-        private void CreateGetAccountThread()
+        private void CreateCheckAppThread()
         {
             if (checkPross == null || checkPross.ThreadState == System.Threading.ThreadState.Stopped)
             {
