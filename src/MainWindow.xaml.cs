@@ -691,11 +691,11 @@ namespace G90Pro
         /// <summary>
         /// 没有找到鼠标
         /// </summary>
-        /// <param name="s"></param>
-        public void NotFind(bool s)
+        /// <param name="found"></param>
+        public void NotFind(bool found)
         {
-            ControlIsEnabled(s);
-            if (s)
+            ControlIsEnabled(found);
+            if (found)
             {
                 tabMain.SelectedIndex = PageIndex;
                 myRadio[PageIndex].IsChecked = true;
@@ -710,9 +710,9 @@ namespace G90Pro
         /// Hidden keeps the space these controls take, so the layout does not shift. btnHelp and
         /// the window buttons are not changed.
         /// </summary>
-        public void ControlIsEnabled(bool ss)
+        public void ControlIsEnabled(bool show)
         {
-            if (ss)
+            if (show)
             {
                 ProfileGrid.Visibility = System.Windows.Visibility.Visible;
                 btnDefault.Visibility = System.Windows.Visibility.Visible;
@@ -1239,7 +1239,7 @@ namespace G90Pro
 
             string EProfileName = txt_ProfileEdit.Text;
 
-            Boolean newtf = false;
+            Boolean nameExists = false;
 
             // Any row with the new name, including the selected one, rejects the rename and shows
             // the already-exists message.
@@ -1247,12 +1247,12 @@ namespace G90Pro
             {
                 if (dr["ProfileName"].ToString() == EProfileName)
                 {
-                    newtf = true;
+                    nameExists = true;
                     break;
                 }
             }
 
-            if (newtf == false)
+            if (nameExists == false)
             {
                 foreach (DataRow dr in MyDataTable.Rows)
                 {
@@ -1261,8 +1261,8 @@ namespace G90Pro
                         // The database is renamed first. The macro and game rows keyed by the old
                         // name, and the in-memory row, are updated only when that affected at
                         // least one row.
-                        int mNew = Convert.ToInt16(dr["Number"].ToString());
-                        if (SQLManage.UpdateProfileName(mNew, EProfileName, ProfileName) > 0)
+                        int mNumber = Convert.ToInt16(dr["Number"].ToString());
+                        if (SQLManage.UpdateProfileName(mNumber, EProfileName, ProfileName) > 0)
                         {
                             CurrentProfile = EProfileName;
                             SQLManage.UpdateMacroName(EProfileName, ProfileName);
@@ -1493,10 +1493,10 @@ namespace G90Pro
             {
                 for (int i = 0; i < mDt.Rows.Count; i++)
                 {
-                    Boolean bc = false;
+                    Boolean isChooseLink = false;
 
                     if (mDt.Rows[i]["IsChooseLink"].ToString().Length > 0)
-                        bc = Convert.ToBoolean(mDt.Rows[i]["IsChooseLink"].ToString());
+                        isChooseLink = Convert.ToBoolean(mDt.Rows[i]["IsChooseLink"].ToString());
 
                     // A linked profile is switched to when the process id found for its program
                     // name, with ".exe" removed, differs from the PID stored on its row. The break
@@ -1640,14 +1640,14 @@ namespace G90Pro
         {
             try
             {
-                OpenFileDialog OutProfile = new OpenFileDialog();
-                OutProfile.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                OutProfile.Filter = "db files (*.db)|*.db";
-                OutProfile.RestoreDirectory = true;
-                if (OutProfile.ShowDialog() == true)
+                OpenFileDialog InProfile = new OpenFileDialog();
+                InProfile.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                InProfile.Filter = "db files (*.db)|*.db";
+                InProfile.RestoreDirectory = true;
+                if (InProfile.ShowDialog() == true)
                 {
-                    string myInputFile = OutProfile.FileName;
-                    string ProfileName = Path.GetFileNameWithoutExtension(OutProfile.FileName);
+                    string myInputFile = InProfile.FileName;
+                    string ProfileName = Path.GetFileNameWithoutExtension(InProfile.FileName);
                     DriverEntity mDriverE = SQLManage.InputProfile(myInputFile);
                     ProfileName = mDriverE.ProfileName;
                     foreach (DataRow dr in MyDataTable.Rows)
