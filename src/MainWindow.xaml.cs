@@ -126,8 +126,7 @@ namespace G90Pro
         {
             System.Drawing.Bitmap bitmap = Properties.Resources.鼠标icon;
             IntPtr hicon = bitmap.GetHicon();
-            System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(hicon);
-            return icon;
+            return System.Drawing.Icon.FromHandle(hicon);
         }
         #endregion
         #region 绑定事件
@@ -231,7 +230,7 @@ namespace G90Pro
 
             CreateGetProfileThread();
 
-            CreateGetAccountThread();
+            CreateCheckAppThread();
 
             Fonts();
         }
@@ -374,8 +373,8 @@ namespace G90Pro
             try
             {
                 String[] vidpid = myConfig.Rows[0]["VIDPID"].ToString().Split(',');
-                MyHID.MouseVID = Convert.ToInt16(vidpid[0].ToString(), 16);
-                MyHID.MousePID = Convert.ToInt16(vidpid[1].ToString(), 16);
+                MyHID.MouseVID = Convert.ToInt16(vidpid[0], 16);
+                MyHID.MousePID = Convert.ToInt16(vidpid[1], 16);
 
             }
             catch (Exception)
@@ -402,11 +401,10 @@ namespace G90Pro
 
         public ImageSource ConventIcon(System.Drawing.Icon myIcon)
         {
-            var imageSource = Imaging.CreateBitmapSourceFromHIcon(
+            return Imaging.CreateBitmapSourceFromHIcon(
                              myIcon.Handle,
                              Int32Rect.Empty,
                              System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-            return imageSource;
 
         }
 
@@ -693,11 +691,11 @@ namespace G90Pro
         /// <summary>
         /// 没有找到鼠标
         /// </summary>
-        /// <param name="s"></param>
-        public void NotFind(bool s)
+        /// <param name="found"></param>
+        public void NotFind(bool found)
         {
-            ControlIsEnabled(s);
-            if (s)
+            ControlIsEnabled(found);
+            if (found)
             {
                 tabMain.SelectedIndex = PageIndex;
                 myRadio[PageIndex].IsChecked = true;
@@ -712,9 +710,9 @@ namespace G90Pro
         /// Hidden keeps the space these controls take, so the layout does not shift. btnHelp and
         /// the window buttons are not changed.
         /// </summary>
-        public void ControlIsEnabled(bool ss)
+        public void ControlIsEnabled(bool show)
         {
-            if (ss)
+            if (show)
             {
                 ProfileGrid.Visibility = System.Windows.Visibility.Visible;
                 btnDefault.Visibility = System.Windows.Visibility.Visible;
@@ -1160,10 +1158,10 @@ namespace G90Pro
 
                 // WheelPage 1 means page scrolling and any other value means line scrolling.
                 // MouseSpeedaccuracy 0 turns precision off and any other value turns it on.
-                OutBuffClass.WheelSetting(tempData.WheelPage == 1 ? true : false, (int)tempData.WheelSpeed);
-                OutBuffClass.DoubleClickSetting((int)tempData.DoubleClick);
+                OutBuffClass.WheelSetting(tempData.WheelPage == 1 ? true : false, tempData.WheelSpeed);
+                OutBuffClass.DoubleClickSetting(tempData.DoubleClick);
                 OutBuffClass.SetMousePrecision((tempData.MouseSpeedaccuracy == 0 ? false : true));
-                OutBuffClass.SetMousePointParam((int)tempData.MousePoint);
+                OutBuffClass.SetMousePointParam(tempData.MousePoint);
 
                 // This is saved last, so an exception anywhere above skips recording this profile
                 // as switched.
@@ -1241,7 +1239,7 @@ namespace G90Pro
 
             string EProfileName = txt_ProfileEdit.Text;
 
-            Boolean newtf = false;
+            Boolean nameExists = false;
 
             // Any row with the new name, including the selected one, rejects the rename and shows
             // the already-exists message.
@@ -1249,12 +1247,12 @@ namespace G90Pro
             {
                 if (dr["ProfileName"].ToString() == EProfileName)
                 {
-                    newtf = true;
+                    nameExists = true;
                     break;
                 }
             }
 
-            if (newtf == false)
+            if (nameExists == false)
             {
                 foreach (DataRow dr in MyDataTable.Rows)
                 {
@@ -1263,8 +1261,8 @@ namespace G90Pro
                         // The database is renamed first. The macro and game rows keyed by the old
                         // name, and the in-memory row, are updated only when that affected at
                         // least one row.
-                        int mNew = Convert.ToInt16(dr["Number"].ToString());
-                        if (SQLManage.UpdateProfileName(mNew, EProfileName, ProfileName) > 0)
+                        int mNumber = Convert.ToInt16(dr["Number"].ToString());
+                        if (SQLManage.UpdateProfileName(mNumber, EProfileName, ProfileName) > 0)
                         {
                             CurrentProfile = EProfileName;
                             SQLManage.UpdateMacroName(EProfileName, ProfileName);
@@ -1309,7 +1307,7 @@ namespace G90Pro
         /// <summary>
         /// 创建Profile程序检测线程
         /// </summary>
-        private void CreateGetAccountThread()
+        private void CreateCheckAppThread()
         {
             if (checkPross == null || checkPross.ThreadState == System.Threading.ThreadState.Stopped)
             {
@@ -1378,7 +1376,7 @@ namespace G90Pro
             {
                 while (true)
                 {
-                    Reflectiondll();
+                    ShowNews();
                     Thread.Sleep(20000);
                 }
             }
@@ -1448,7 +1446,7 @@ namespace G90Pro
         /// UpServer is created once and reused. Exceptions are swallowed so the 20 s polling loop
         /// keeps running.
         /// </summary>
-        public void Reflectiondll()
+        public void ShowNews()
         {
             try
             {
@@ -1490,16 +1488,15 @@ namespace G90Pro
         /// </summary>
         public void checkPro()
         {
-            DataTable mDt = new DataTable();
-            mDt = SQLManage.SelectData(null, SQLManage.SaveType.ProfileAppSwicth, null);
+            DataTable mDt = SQLManage.SelectData(null, SQLManage.SaveType.ProfileAppSwicth, null);
             if (mDt.Rows.Count > 0)
             {
                 for (int i = 0; i < mDt.Rows.Count; i++)
                 {
-                    Boolean bc = false;
+                    Boolean isChooseLink = false;
 
                     if (mDt.Rows[i]["IsChooseLink"].ToString().Length > 0)
-                        bc = Convert.ToBoolean(mDt.Rows[i]["IsChooseLink"].ToString());
+                        isChooseLink = Convert.ToBoolean(mDt.Rows[i]["IsChooseLink"].ToString());
 
                     // A linked profile is switched to when the process id found for its program
                     // name, with ".exe" removed, differs from the PID stored on its row. The break
@@ -1550,15 +1547,13 @@ namespace G90Pro
 
             if (openFileDialog1.ShowDialog() == true)
             {
-                Boolean checkString = true;
-                int statrupPro = 0;
                 //绑定程序
                 string chooseProgram = System.IO.Path.GetFileName(openFileDialog1.FileName);
                 DataRowView mrdv = ComProileSwicth.list.SelectedItem as DataRowView;
 
-                mrdv["IsChooseLink"] = checkString;
+                mrdv["IsChooseLink"] = true;
                 mrdv["linkName"] = chooseProgram;
-                mrdv["PID"] = statrupPro;
+                mrdv["PID"] = 0;
 
                 if (SQLManage.UpdateProfileAppCheck(mrdv))
                     tbl_lb.Text = chooseProgram;
@@ -1574,16 +1569,13 @@ namespace G90Pro
         /// </summary>
         public void NotCheckApp()
         {
-            Boolean checkString = false;
-
-            int statrupPro = 0;
             string chooseProgram = string.Empty;
 
             DataRowView mrdv = ComProileSwicth.list.SelectedItem as DataRowView;
 
-            mrdv["IsChooseLink"] = checkString;
+            mrdv["IsChooseLink"] = false;
             mrdv["linkName"] = chooseProgram;
-            mrdv["PID"] = statrupPro;
+            mrdv["PID"] = 0;
 
             if (SQLManage.UpdateProfileAppCheck(mrdv))
                 tbl_lb.Text = MyXml.liCurrentLan[14];
@@ -1648,17 +1640,15 @@ namespace G90Pro
         {
             try
             {
-                OpenFileDialog OutProfile = new OpenFileDialog();
-                OutProfile.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                OutProfile.Filter = "db files (*.db)|*.db";
-                OutProfile.RestoreDirectory = true;
-                if (OutProfile.ShowDialog() == true)
+                OpenFileDialog InProfile = new OpenFileDialog();
+                InProfile.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                InProfile.Filter = "db files (*.db)|*.db";
+                InProfile.RestoreDirectory = true;
+                if (InProfile.ShowDialog() == true)
                 {
-                    string myInputFile = OutProfile.FileName;
-                    string mStr = myInputFile;
-                    string ProfileName = Path.GetFileNameWithoutExtension(OutProfile.FileName);
-                    DriverEntity mDriverE = new DriverEntity();
-                    mDriverE = SQLManage.InputProfile(mStr);
+                    string myInputFile = InProfile.FileName;
+                    string ProfileName = Path.GetFileNameWithoutExtension(InProfile.FileName);
+                    DriverEntity mDriverE = SQLManage.InputProfile(myInputFile);
                     ProfileName = mDriverE.ProfileName;
                     foreach (DataRow dr in MyDataTable.Rows)
                     {
@@ -1848,10 +1838,10 @@ namespace G90Pro
         }
         public void DefaultSystemSetting()
         {
-            OutBuffClass.WheelSetting(MyDirEntity.WheelPage == 1 ? true : false, (int)MyDirEntity.WheelSpeed);
-            OutBuffClass.DoubleClickSetting((int)MyDirEntity.DoubleClick);
+            OutBuffClass.WheelSetting(MyDirEntity.WheelPage == 1 ? true : false, MyDirEntity.WheelSpeed);
+            OutBuffClass.DoubleClickSetting(MyDirEntity.DoubleClick);
             OutBuffClass.SetMousePrecision((MyDirEntity.MouseSpeedaccuracy == 0 ? false : true));
-            OutBuffClass.SetMousePointParam((int)MyDirEntity.MousePoint);
+            OutBuffClass.SetMousePointParam(MyDirEntity.MousePoint);
         }
         #region 界面TAB切换
         /// <summary>
@@ -1862,7 +1852,6 @@ namespace G90Pro
             tabMain.SelectedIndex = Convert.ToInt16((sender as RadioButton).Tag);
 
           
-            ImageBrush mbrush = new ImageBrush();
             if (tabMain.SelectedIndex > 0)
             {
                 ProfileGrid.Visibility = System.Windows.Visibility.Hidden;
@@ -1877,7 +1866,6 @@ namespace G90Pro
 
         private void imageButton_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            string Txet = string.Empty;
             imageButton mimagebutton = sender as imageButton;
             switch (Convert.ToInt16(mimagebutton.Tag))
             {
