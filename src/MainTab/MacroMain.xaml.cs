@@ -150,8 +150,7 @@ namespace G90Pro.MainTab
             {
                 MyMacroNameList.DisplayMemberPath = "MacroName";//控制ListBox想要显示的值
                 MyMacroNameList.SelectedValuePath = "MacroID";//控制ListBox的值
-                var ss = MarcoNames.OrderBy(p => p.Number);
-                MyMacroNameList.ItemsSource = ss;
+                MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
                 MyMacroNameList.SelectedIndex = 0;
             }
             else
@@ -345,8 +344,7 @@ namespace G90Pro.MainTab
             MacroDelay.IsChecked = m.DelayType;
             MyMacroNameList.DisplayMemberPath = "MacroName";//控制ListBox想要显示的值
             MyMacroNameList.SelectedValuePath = "MacroID";
-            var ss = MarcoNames.OrderBy(p => p.Number);
-            MyMacroNameList.ItemsSource = ss;
+            MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
             MyMacroNameList.SelectedItem = m;
             if (MyMacroNameList.SelectedItem != null || MyMacroNameList.Items.Count > 0)
             {
@@ -361,8 +359,7 @@ namespace G90Pro.MainTab
             MarcoNames.Add(m);
             MyMacroNameList.DisplayMemberPath = "MacroName";//控制ListBox想要显示的值
             MyMacroNameList.SelectedValuePath = "MacroID";
-            var ss = MarcoNames.OrderBy(p => p.Number);
-            MyMacroNameList.ItemsSource = ss;
+            MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
 
             if (m.IsNewMacro)
                 MyMacroNameList.SelectedItem = m;
@@ -460,8 +457,7 @@ namespace G90Pro.MainTab
                 DefaultKeyEntityID(DelMacro.MacroID);
                 SQLManage.SaveMacroData(DelMacro, null, SQLManage.SaveMacroType.DelMacro, MainWindow.CurrentProfile);
                 SQLManage.SaveData(MainWindow.MyDirEntity, SQLManage.SaveType.MainWin, MainWindow.CurrentProfile);
-                var ss = MarcoNames.OrderBy(p => p.Number);
-                MyMacroNameList.ItemsSource = ss;
+                MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
                 // Deleting the first macro selects the new first one; otherwise the previous macro
                 // is selected. With 5 macros, deleting index 3 selects index 2. If the list
                 // becomes empty, index -1 clears the selection.
@@ -1079,8 +1075,7 @@ namespace G90Pro.MainTab
                         if (MyMacroNameList.Items.Contains(Copy))
                         {
                             MarcoNames.Remove(Copy);
-                            var ss = MarcoNames.OrderBy(p => p.Number);
-                            MyMacroNameList.ItemsSource = ss;
+                            MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
                         }
                         CopyEnabled(true);
                         OutBuffClass.ShowMsg("保存失败，鼠标的内存空间已满。");
@@ -1619,7 +1614,6 @@ namespace G90Pro.MainTab
             if (e.Device.Target is Grid && IsEditMacroName == false)
             {
                 TempMacroName = MyMacroNameList.SelectedItem as Macro;
-                BrivoLor.imageButton TempBtn = (BrivoLor.imageButton)((e.Device.Target as System.Windows.Controls.Grid)).FindName("btnMacroNameEdit");
                 if (TempMacroName != null)
                 {
                     btnStop_PreviewMouseLeftButtonUp(null, null);
