@@ -1253,9 +1253,9 @@ namespace G90Pro.MainTab
                 int Temp = 0;
                 int Item = 0;
                 int Index = 0;
-                int TipsTemp = 0;
-                int TipsTemp1 = 0;
-                int TipsResult = 0;
+                int DelayHigh = 0;
+                int DelayLow = 0;
+                int StepDelay = 0;
                 LayerItem item = null;
                 int CodeIndex = 0;
                 while (CodeIndex < myMouseMacroData.Count)
@@ -1267,11 +1267,11 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
                                 // Big-endian delay: bytes 0x01, 0x2C give (1 << 8) + 44 = 300 ms.
                                 // Offset +2 is not read for key and button records.
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
                                 // Index is the device's key code; the Keys value stored in the
@@ -1285,7 +1285,7 @@ namespace G90Pro.MainTab
                                     MyContent = KeyConventKeyStr((Keys)Index_2),
                                     EventType = 2,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                 };
                             }
                             CodeIndex = CodeIndex + 5;
@@ -1295,9 +1295,9 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
                                 Keys Index_2 = (Keys)ConvertKey.Dekey(Index);
@@ -1309,7 +1309,7 @@ namespace G90Pro.MainTab
                                     MyContent = KeyConventKeyStr(Index_2),
                                     EventType = 3,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                 };
                             }
                             CodeIndex = CodeIndex + 5;
@@ -1319,9 +1319,9 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
                                 // Button codes are 1 left, 2 right, 3 middle, the same numbering
@@ -1336,7 +1336,7 @@ namespace G90Pro.MainTab
                                             MyContent = MyXml.liCurrentLan[1],
                                             EventType = 4,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
@@ -1348,7 +1348,7 @@ namespace G90Pro.MainTab
                                             MyContent = MyXml.liCurrentLan[2],
                                             EventType = 4,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
@@ -1360,7 +1360,7 @@ namespace G90Pro.MainTab
                                             MyContent = MyXml.liCurrentLan[3],
                                             EventType = 4,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
                                 }
@@ -1372,9 +1372,9 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
                                 switch (Index)
@@ -1387,7 +1387,7 @@ namespace G90Pro.MainTab
                                             MyContent = MyXml.liCurrentLan[1],
                                             EventType = 5,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
@@ -1399,7 +1399,7 @@ namespace G90Pro.MainTab
                                             MyContent = MyXml.liCurrentLan[2],
                                             EventType = 5,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
@@ -1411,7 +1411,7 @@ namespace G90Pro.MainTab
                                             MyContent = MyXml.liCurrentLan[3],
                                             EventType = 5,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
                                 }
@@ -1429,9 +1429,9 @@ namespace G90Pro.MainTab
                                 int temp2 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
                                 int GetY = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 6]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 7]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 6]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 7]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 // X is little-endian at offsets +1 (low) and +2 (high).
                                 int Point_x = (temp1 << 8) + GetX;
@@ -1461,7 +1461,7 @@ namespace G90Pro.MainTab
                                     MyContent = MyContent,
                                     EventType = 6,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                     PointX = Point_x,
                                     PointY = Point_Y,
                                 };
@@ -1475,9 +1475,9 @@ namespace G90Pro.MainTab
 
                                 // Wheel records have their delay at +2 and +3. Offset +1 is not
                                 // read.
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 item = new LayerItem
                                 {
@@ -1486,7 +1486,7 @@ namespace G90Pro.MainTab
                                     MyContent = MyXml.liCurrentLan[8],
                                     EventType = 8,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                 };
                             }
                             CodeIndex = CodeIndex + 4;
@@ -1495,9 +1495,9 @@ namespace G90Pro.MainTab
                         case 9:
                             {
                                 Item++;
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 item = new LayerItem
                                 {
@@ -1506,7 +1506,7 @@ namespace G90Pro.MainTab
                                     MyContent = MyXml.liCurrentLan[9],
                                     EventType = 9,
                                     Num = Item,
-                                    Delay = TipsResult
+                                    Delay = StepDelay
                                 };
                             }
                             CodeIndex = CodeIndex + 4;
