@@ -1423,32 +1423,32 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                byte GetTips;
-                                int GetX = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                int temp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
-                                int temp2 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                int GetY = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                byte HighByte;
+                                int XLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                int XHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
+                                int YLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                int YHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
 
                                 DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 6]);
                                 DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 7]);
                                 StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 // X is little-endian at offsets +1 (low) and +2 (high).
-                                int Point_x = (temp1 << 8) + GetX;
-                                GetTips = Convert.ToByte(myMouseMacroData[CodeIndex + 2]);
+                                int Point_x = (XHigh << 8) + XLow;
+                                HighByte = Convert.ToByte(myMouseMacroData[CodeIndex + 2]);
                                 // If bit 7 of the high byte is set, the 16-bit value is read as
                                 // two's complement: low 0xF6, high 0xFF gives 0xFFF6 = 65526, and
                                 // 65526 - 65536 = -10.
-                                if ((GetTips & 0x80) != 0)
+                                if ((HighByte & 0x80) != 0)
                                 {
                                     Point_x = -1 * (0x10000 - Point_x);
                                 }
 
                                 // Y is little-endian at +3 (low) and +4 (high). Offset +5 is not
                                 // read, and the delay sits at +6 and +7.
-                                int Point_Y = (GetY << 8) + temp2;
-                                GetTips = Convert.ToByte(myMouseMacroData[CodeIndex + 4]);
-                                if ((GetTips & 0x80) != 0)
+                                int Point_Y = (YHigh << 8) + YLow;
+                                HighByte = Convert.ToByte(myMouseMacroData[CodeIndex + 4]);
+                                if ((HighByte & 0x80) != 0)
                                 {
                                     Point_Y = -1 * (0x10000 - Point_Y);
                                 }
