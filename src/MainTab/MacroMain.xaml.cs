@@ -1252,7 +1252,7 @@ namespace G90Pro.MainTab
                 bool YesNo = false;
                 int Temp = 0;
                 int Item = 0;
-                int Index = 0;
+                int Code = 0;
                 int DelayHigh = 0;
                 int DelayLow = 0;
                 int StepDelay = 0;
@@ -1273,16 +1273,16 @@ namespace G90Pro.MainTab
                                 // Offset +2 is not read for key and button records.
                                 StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                // Index is the device's key code; the Keys value stored in the
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                // Code is the device's key code; the Keys value stored in the
                                 // step comes from ConvertKey.Dekey, not from the raw byte.
-                                Keys Index_2 = (Keys)ConvertKey.Dekey(Index);
+                                Keys key = (Keys)ConvertKey.Dekey(Code);
 
                                 item = new LayerItem
                                 {
-                                    KeyValue = (byte)Index_2,
-                                    Content = Index_2.ToString(),
-                                    MyContent = KeyConventKeyStr((Keys)Index_2),
+                                    KeyValue = (byte)key,
+                                    Content = key.ToString(),
+                                    MyContent = KeyConventKeyStr(key),
                                     EventType = 2,
                                     Num = Item,
                                     Delay = StepDelay,
@@ -1299,14 +1299,14 @@ namespace G90Pro.MainTab
                                 DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
                                 StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                Keys Index_2 = (Keys)ConvertKey.Dekey(Index);
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                Keys key = (Keys)ConvertKey.Dekey(Code);
 
                                 item = new LayerItem
                                 {
-                                    KeyValue = (byte)Index_2,
-                                    Content = Index_2.ToString(),
-                                    MyContent = KeyConventKeyStr(Index_2),
+                                    KeyValue = (byte)key,
+                                    Content = key.ToString(),
+                                    MyContent = KeyConventKeyStr(key),
                                     EventType = 3,
                                     Num = Item,
                                     Delay = StepDelay,
@@ -1323,15 +1323,15 @@ namespace G90Pro.MainTab
                                 DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
                                 StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
                                 // Button codes are 1 left, 2 right, 3 middle, the same numbering
                                 // ButtonMacro records. Only these three values build a new item.
-                                switch (Index)
+                                switch (Code)
                                 {
                                     case 1:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[1],
                                             MyContent = MyXml.liCurrentLan[1],
                                             EventType = 4,
@@ -1343,7 +1343,7 @@ namespace G90Pro.MainTab
                                     case 2:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[2],
                                             MyContent = MyXml.liCurrentLan[2],
                                             EventType = 4,
@@ -1355,7 +1355,7 @@ namespace G90Pro.MainTab
                                     case 3:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[3],
                                             MyContent = MyXml.liCurrentLan[3],
                                             EventType = 4,
@@ -1376,13 +1376,13 @@ namespace G90Pro.MainTab
                                 DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
                                 StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                switch (Index)
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                switch (Code)
                                 {
                                     case 1:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[1],
                                             MyContent = MyXml.liCurrentLan[1],
                                             EventType = 5,
@@ -1394,7 +1394,7 @@ namespace G90Pro.MainTab
                                     case 2:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[2],
                                             MyContent = MyXml.liCurrentLan[2],
                                             EventType = 5,
@@ -1406,7 +1406,7 @@ namespace G90Pro.MainTab
                                     case 3:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[3],
                                             MyContent = MyXml.liCurrentLan[3],
                                             EventType = 5,
