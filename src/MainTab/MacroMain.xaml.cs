@@ -1249,7 +1249,7 @@ namespace G90Pro.MainTab
         {
             if (myMouseMacroData.Count > 0)
             {
-                bool YesNo = false;
+                bool IsTimed = false;
                 int Temp = 0;
                 int Item = 0;
                 int Code = 0;
@@ -1518,7 +1518,7 @@ namespace G90Pro.MainTab
                     }
 
                     // Temp takes the first non-zero delay. If any later step differs from it,
-                    // YesNo marks the macro as timed. For example, delays 50, 50, 50 give fixed
+                    // IsTimed marks the macro as timed. For example, delays 50, 50, 50 give fixed
                     // mode with 50 ms, while 50 and 120 give timed mode.
                     if (Temp == 0)
                     {
@@ -1527,7 +1527,7 @@ namespace G90Pro.MainTab
                     else
                     {
                         if (item.Delay != Temp)
-                            YesNo = true;
+                            IsTimed = true;
                         else
                             Temp = item.Delay;
                     }
@@ -1536,7 +1536,7 @@ namespace G90Pro.MainTab
                 }
                 // Setting IsChecked raises Checked or Unchecked. CheckDelay then writes this mode
                 // into the selected macro's DelayType.
-                MacroDelay.IsChecked = YesNo;
+                MacroDelay.IsChecked = IsTimed;
                 if (MacroLayers.Count > 0)
                     btnOut.IsEnabled = true;
 
