@@ -859,9 +859,9 @@ namespace G90Pro.MainTab
             {
                 int Up = MyMacroDataList.SelectedIndex - 1;
                 int Down = MyMacroDataList.SelectedIndex;
-                LayerItem shuj = MacroLayers[Up];
+                LayerItem Swap = MacroLayers[Up];
                 MacroLayers[Up] = MacroLayers[Down];
-                MacroLayers[Down] = shuj;
+                MacroLayers[Down] = Swap;
                 MyMacroDataList.ItemsSource = MacroLayers;
                 MyMacroDataList.SelectedItem = MacroLayers[Up];
                 MyMacroDataList.ScrollIntoView(MyMacroDataList.SelectedItem);
@@ -874,9 +874,9 @@ namespace G90Pro.MainTab
             {
                 int Up = MyMacroDataList.SelectedIndex;
                 int Down = MyMacroDataList.SelectedIndex + 1;
-                LayerItem shuj = MacroLayers[Down];
+                LayerItem Swap = MacroLayers[Down];
                 MacroLayers[Down] = MacroLayers[Up];
-                MacroLayers[Up] = shuj;
+                MacroLayers[Up] = Swap;
                 MyMacroDataList.ItemsSource = MacroLayers;
                 MyMacroDataList.SelectedItem = MacroLayers[Down];
                 MyMacroDataList.ScrollIntoView(MyMacroDataList.SelectedItem);
@@ -1134,7 +1134,7 @@ namespace G90Pro.MainTab
                     case OutBuffClass.MsgType.CopyMsg:
                         // The copy is found by the ID last written to myOutBuff. It is saved with
                         // its own MacroItemData, not with the list on screen, and then selected.
-                        Macro FindMacro = System.Linq.Enumerable.ToList(MarcoNames).Find(var => var.MacroID == myOutBuff.MacroID);
+                        Macro FindMacro = System.Linq.Enumerable.ToList(MarcoNames).Find(m => m.MacroID == myOutBuff.MacroID);
                         FindMacro.IsNewMacro = false;
                         SQLManage.SaveMacroData(FindMacro, FindMacro.MacroItemData.MacroLayers, SQLManage.SaveMacroType.MacroItemData, MainWindow.CurrentProfile);
                         MacroNameFindItem(myOutBuff.MacroID);
