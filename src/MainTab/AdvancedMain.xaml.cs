@@ -56,7 +56,6 @@ namespace G90Pro.MainTab
         }
         private void BigIconButton_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            var Bution = sender as BigIconButton;
 
         }
 
@@ -67,9 +66,9 @@ namespace G90Pro.MainTab
 
         private void BigIconButton_MouseLeftButtonDown_3(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            SilenceHeightSetting a = new SilenceHeightSetting();
-            a.Owner = Application.Current.MainWindow;
-            a.ShowDialog();
+            SilenceHeightSetting setting = new SilenceHeightSetting();
+            setting.Owner = Application.Current.MainWindow;
+            setting.ShowDialog();
         }
 
         private void BigIconButton_MouseLeftButtonDown_4(object sender, MouseButtonEventArgs e)
@@ -132,9 +131,9 @@ namespace G90Pro.MainTab
 
         private void BigIconButton_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            DoubleClickSetting double_Clcik = new DoubleClickSetting(MyDriverEntity);
-            double_Clcik.Owner = Application.Current.MainWindow;
-            double_Clcik.ShowDialog();
+            DoubleClickSetting setting = new DoubleClickSetting(MyDriverEntity);
+            setting.Owner = Application.Current.MainWindow;
+            setting.ShowDialog();
         }
 
         private void BigIconButton_PreviewMouseLeftButtonUp_1(object sender, MouseButtonEventArgs e)
