@@ -273,7 +273,7 @@ namespace G90Pro.MainTab
         /// <returns></returns>
         public string CopyMacroName(string MacroName)
         {
-            bool YesNo = false;
+            bool IsFree = false;
             string MacroNameStr =string.Empty ;
             string NewMacroName = string.Empty;
             if (!MacroName.Contains("_Copy"))
@@ -287,17 +287,17 @@ namespace G90Pro.MainTab
             }
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                IsFree = true;
                 MacroNameStr = NewMacroName + i;
                 foreach (Macro item in MarcoNames)
                 {
                     if (MacroNameStr == item.MacroName)
                     {
-                        YesNo = false;
+                        IsFree = false;
                     }
                 }
 
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     break;
                 }
@@ -313,22 +313,22 @@ namespace G90Pro.MainTab
         /// <returns></returns>
         public int CopyNumber(int Number)
         {
-            bool YesNo = false;
+            bool IsFree = false;
 
             int NumberIndex = 0;
 
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                IsFree = true;
                 NumberIndex = i;
                 foreach (Macro item in MarcoNames)
                 {
                     if (NumberIndex == item.Number)
                     {
-                        YesNo = false;
+                        IsFree = false;
                     }
                 }
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     break;
                 }
@@ -375,20 +375,20 @@ namespace G90Pro.MainTab
         public int AddMacroID()
         {
             int ID = 1;
-            bool YesNo = true;
+            bool IsFree = true;
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = !Game.GameMacroList.Any(g => g.MacroID == i);
+                IsFree = !Game.GameMacroList.Any(g => g.MacroID == i);
                 foreach (Macro item in MarcoNames)
                 {
                     if (i == item.MacroID)
                     {
-                        YesNo = false;
+                        IsFree = false;
                         break;
                     }
                 }
 
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     ID = i;
                     break;
@@ -404,13 +404,13 @@ namespace G90Pro.MainTab
         public int AddMacroName()
         {
             int MacroNameIndex = 0;
-            bool YesNo = true;
+            bool IsFree = true;
 
             string MacroNameStr = MyXml.liCurrentLan[135] + "_";
             string TempStr = string.Empty;
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                IsFree = true;
 
                 TempStr = MacroNameStr + i;
                 MacroNameIndex = i;
@@ -419,11 +419,11 @@ namespace G90Pro.MainTab
                 {
                     if (TempStr == item.MacroName)
                     {
-                        YesNo = false;
+                        IsFree = false;
                     }
                 }
 
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     break;
                 }
