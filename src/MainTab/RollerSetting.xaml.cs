@@ -88,10 +88,10 @@ namespace G90Pro.MainTab
                 Common.FileIO.SystemParametersInfo((uint)Config.WheelScroll.SPI_GETWHEELSCROLLLINES, 0, ref WheelSpeed, 0);
             
             myDriveren.WheelSpeed = WheelSpeed;                            //初始化值
-            // Each key in txtWheel restarts this one-second timer, so myEventHandler runs once,
+            // Each key in txtWheel restarts this one-second timer, so timer_Tick runs once,
             // one second after the last key.
             timer.Interval = TimeSpan.FromMilliseconds(1000);           //设置定时器
-            timer.Tick += new EventHandler(myEventHandler);
+            timer.Tick += new EventHandler(timer_Tick);
 
 
         } 
@@ -171,7 +171,7 @@ namespace G90Pro.MainTab
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("[^0-9]+");
             e.Handled = regex.IsMatch(e.Text);
         }
-        public void myEventHandler(Object sender, EventArgs e)
+        public void timer_Tick(Object sender, EventArgs e)
         {
 
             slider1.Focus();
