@@ -144,12 +144,12 @@ namespace G90Pro.MainTab
                 FuncVisualNumber--;
             if (FuncVisualNumber >= 1)
             {
-                ShowCmd ss = new ShowCmd();
-                ss.Bind(MyDriverEntity.Key_List[Convert.ToInt16(btn.Tag) - 1]);
+                ShowCmd dialog = new ShowCmd();
+                dialog.Bind(MyDriverEntity.Key_List[Convert.ToInt16(btn.Tag) - 1]);
                 // Owned by the main window so the modal dialog centres on it and stays above it.
-                ss.Owner = Application.Current.MainWindow;
-                ss.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                ss.ShowDialog();
+                dialog.Owner = Application.Current.MainWindow;
+                dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                dialog.ShowDialog();
             }
             else
             {
