@@ -150,8 +150,7 @@ namespace G90Pro.MainTab
             {
                 MyMacroNameList.DisplayMemberPath = "MacroName";//控制ListBox想要显示的值
                 MyMacroNameList.SelectedValuePath = "MacroID";//控制ListBox的值
-                var ss = MarcoNames.OrderBy(p => p.Number);
-                MyMacroNameList.ItemsSource = ss;
+                MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
                 MyMacroNameList.SelectedIndex = 0;
             }
             else
@@ -274,7 +273,7 @@ namespace G90Pro.MainTab
         /// <returns></returns>
         public string CopyMacroName(string MacroName)
         {
-            bool YesNo = false;
+            bool IsFree = false;
             string MacroNameStr =string.Empty ;
             string NewMacroName = string.Empty;
             if (!MacroName.Contains("_Copy"))
@@ -288,17 +287,17 @@ namespace G90Pro.MainTab
             }
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                IsFree = true;
                 MacroNameStr = NewMacroName + i;
                 foreach (Macro item in MarcoNames)
                 {
                     if (MacroNameStr == item.MacroName)
                     {
-                        YesNo = false;
+                        IsFree = false;
                     }
                 }
 
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     break;
                 }
@@ -314,22 +313,22 @@ namespace G90Pro.MainTab
         /// <returns></returns>
         public int CopyNumber(int Number)
         {
-            bool YesNo = false;
+            bool IsFree = false;
 
             int NumberIndex = 0;
 
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                IsFree = true;
                 NumberIndex = i;
                 foreach (Macro item in MarcoNames)
                 {
                     if (NumberIndex == item.Number)
                     {
-                        YesNo = false;
+                        IsFree = false;
                     }
                 }
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     break;
                 }
@@ -345,8 +344,7 @@ namespace G90Pro.MainTab
             MacroDelay.IsChecked = m.DelayType;
             MyMacroNameList.DisplayMemberPath = "MacroName";//控制ListBox想要显示的值
             MyMacroNameList.SelectedValuePath = "MacroID";
-            var ss = MarcoNames.OrderBy(p => p.Number);
-            MyMacroNameList.ItemsSource = ss;
+            MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
             MyMacroNameList.SelectedItem = m;
             if (MyMacroNameList.SelectedItem != null || MyMacroNameList.Items.Count > 0)
             {
@@ -361,8 +359,7 @@ namespace G90Pro.MainTab
             MarcoNames.Add(m);
             MyMacroNameList.DisplayMemberPath = "MacroName";//控制ListBox想要显示的值
             MyMacroNameList.SelectedValuePath = "MacroID";
-            var ss = MarcoNames.OrderBy(p => p.Number);
-            MyMacroNameList.ItemsSource = ss;
+            MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
 
             if (m.IsNewMacro)
                 MyMacroNameList.SelectedItem = m;
@@ -378,20 +375,20 @@ namespace G90Pro.MainTab
         public int AddMacroID()
         {
             int ID = 1;
-            bool YesNo = true;
+            bool IsFree = true;
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = !Game.GameMacroList.Any(g => g.MacroID == i);
+                IsFree = !Game.GameMacroList.Any(g => g.MacroID == i);
                 foreach (Macro item in MarcoNames)
                 {
                     if (i == item.MacroID)
                     {
-                        YesNo = false;
+                        IsFree = false;
                         break;
                     }
                 }
 
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     ID = i;
                     break;
@@ -407,13 +404,13 @@ namespace G90Pro.MainTab
         public int AddMacroName()
         {
             int MacroNameIndex = 0;
-            bool YesNo = true;
+            bool IsFree = true;
 
             string MacroNameStr = MyXml.liCurrentLan[135] + "_";
             string TempStr = string.Empty;
             for (int i = 1; i <= 100; i++)
             {
-                YesNo = true;
+                IsFree = true;
 
                 TempStr = MacroNameStr + i;
                 MacroNameIndex = i;
@@ -422,11 +419,11 @@ namespace G90Pro.MainTab
                 {
                     if (TempStr == item.MacroName)
                     {
-                        YesNo = false;
+                        IsFree = false;
                     }
                 }
 
-                if (YesNo == true)
+                if (IsFree == true)
                 {
                     break;
                 }
@@ -460,8 +457,7 @@ namespace G90Pro.MainTab
                 DefaultKeyEntityID(DelMacro.MacroID);
                 SQLManage.SaveMacroData(DelMacro, null, SQLManage.SaveMacroType.DelMacro, MainWindow.CurrentProfile);
                 SQLManage.SaveData(MainWindow.MyDirEntity, SQLManage.SaveType.MainWin, MainWindow.CurrentProfile);
-                var ss = MarcoNames.OrderBy(p => p.Number);
-                MyMacroNameList.ItemsSource = ss;
+                MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
                 // Deleting the first macro selects the new first one; otherwise the previous macro
                 // is selected. With 5 macros, deleting index 3 selects index 2. If the list
                 // becomes empty, index -1 clears the selection.
@@ -863,9 +859,9 @@ namespace G90Pro.MainTab
             {
                 int Up = MyMacroDataList.SelectedIndex - 1;
                 int Down = MyMacroDataList.SelectedIndex;
-                LayerItem shuj = MacroLayers[Up];
+                LayerItem Swap = MacroLayers[Up];
                 MacroLayers[Up] = MacroLayers[Down];
-                MacroLayers[Down] = shuj;
+                MacroLayers[Down] = Swap;
                 MyMacroDataList.ItemsSource = MacroLayers;
                 MyMacroDataList.SelectedItem = MacroLayers[Up];
                 MyMacroDataList.ScrollIntoView(MyMacroDataList.SelectedItem);
@@ -878,9 +874,9 @@ namespace G90Pro.MainTab
             {
                 int Up = MyMacroDataList.SelectedIndex;
                 int Down = MyMacroDataList.SelectedIndex + 1;
-                LayerItem shuj = MacroLayers[Down];
+                LayerItem Swap = MacroLayers[Down];
                 MacroLayers[Down] = MacroLayers[Up];
-                MacroLayers[Up] = shuj;
+                MacroLayers[Up] = Swap;
                 MyMacroDataList.ItemsSource = MacroLayers;
                 MyMacroDataList.SelectedItem = MacroLayers[Down];
                 MyMacroDataList.ScrollIntoView(MyMacroDataList.SelectedItem);
@@ -1079,8 +1075,7 @@ namespace G90Pro.MainTab
                         if (MyMacroNameList.Items.Contains(Copy))
                         {
                             MarcoNames.Remove(Copy);
-                            var ss = MarcoNames.OrderBy(p => p.Number);
-                            MyMacroNameList.ItemsSource = ss;
+                            MyMacroNameList.ItemsSource = MarcoNames.OrderBy(p => p.Number);
                         }
                         CopyEnabled(true);
                         OutBuffClass.ShowMsg("保存失败，鼠标的内存空间已满。");
@@ -1139,7 +1134,7 @@ namespace G90Pro.MainTab
                     case OutBuffClass.MsgType.CopyMsg:
                         // The copy is found by the ID last written to myOutBuff. It is saved with
                         // its own MacroItemData, not with the list on screen, and then selected.
-                        Macro FindMacro = System.Linq.Enumerable.ToList(MarcoNames).Find(var => var.MacroID == myOutBuff.MacroID);
+                        Macro FindMacro = System.Linq.Enumerable.ToList(MarcoNames).Find(m => m.MacroID == myOutBuff.MacroID);
                         FindMacro.IsNewMacro = false;
                         SQLManage.SaveMacroData(FindMacro, FindMacro.MacroItemData.MacroLayers, SQLManage.SaveMacroType.MacroItemData, MainWindow.CurrentProfile);
                         MacroNameFindItem(myOutBuff.MacroID);
@@ -1254,13 +1249,13 @@ namespace G90Pro.MainTab
         {
             if (myMouseMacroData.Count > 0)
             {
-                bool YesNo = false;
+                bool IsTimed = false;
                 int Temp = 0;
                 int Item = 0;
-                int Index = 0;
-                int TipsTemp = 0;
-                int TipsTemp1 = 0;
-                int TipsResult = 0;
+                int Code = 0;
+                int DelayHigh = 0;
+                int DelayLow = 0;
+                int StepDelay = 0;
                 LayerItem item = null;
                 int CodeIndex = 0;
                 while (CodeIndex < myMouseMacroData.Count)
@@ -1272,25 +1267,25 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
                                 // Big-endian delay: bytes 0x01, 0x2C give (1 << 8) + 44 = 300 ms.
                                 // Offset +2 is not read for key and button records.
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                // Index is the device's key code; the Keys value stored in the
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                // Code is the device's key code; the Keys value stored in the
                                 // step comes from ConvertKey.Dekey, not from the raw byte.
-                                Keys Index_2 = (Keys)ConvertKey.Dekey(Index);
+                                Keys key = (Keys)ConvertKey.Dekey(Code);
 
                                 item = new LayerItem
                                 {
-                                    KeyValue = (byte)Index_2,
-                                    Content = Index_2.ToString(),
-                                    MyContent = KeyConventKeyStr((Keys)Index_2),
+                                    KeyValue = (byte)key,
+                                    Content = key.ToString(),
+                                    MyContent = KeyConventKeyStr(key),
                                     EventType = 2,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                 };
                             }
                             CodeIndex = CodeIndex + 5;
@@ -1300,21 +1295,21 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                Keys Index_2 = (Keys)ConvertKey.Dekey(Index);
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                Keys key = (Keys)ConvertKey.Dekey(Code);
 
                                 item = new LayerItem
                                 {
-                                    KeyValue = (byte)Index_2,
-                                    Content = Index_2.ToString(),
-                                    MyContent = KeyConventKeyStr(Index_2),
+                                    KeyValue = (byte)key,
+                                    Content = key.ToString(),
+                                    MyContent = KeyConventKeyStr(key),
                                     EventType = 3,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                 };
                             }
                             CodeIndex = CodeIndex + 5;
@@ -1324,48 +1319,48 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
                                 // Button codes are 1 left, 2 right, 3 middle, the same numbering
                                 // ButtonMacro records. Only these three values build a new item.
-                                switch (Index)
+                                switch (Code)
                                 {
                                     case 1:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[1],
                                             MyContent = MyXml.liCurrentLan[1],
                                             EventType = 4,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
                                     case 2:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[2],
                                             MyContent = MyXml.liCurrentLan[2],
                                             EventType = 4,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
                                     case 3:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[3],
                                             MyContent = MyXml.liCurrentLan[3],
                                             EventType = 4,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
                                 }
@@ -1377,46 +1372,46 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
-                                Index = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                switch (Index)
+                                Code = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                switch (Code)
                                 {
                                     case 1:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[1],
                                             MyContent = MyXml.liCurrentLan[1],
                                             EventType = 5,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
                                     case 2:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[2],
                                             MyContent = MyXml.liCurrentLan[2],
                                             EventType = 5,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
 
                                     case 3:
                                         item = new LayerItem
                                         {
-                                            KeyValue = (byte)Index,
+                                            KeyValue = (byte)Code,
                                             Content = MyXml.liCurrentLan[3],
                                             MyContent = MyXml.liCurrentLan[3],
                                             EventType = 5,
                                             Num = Item,
-                                            Delay = TipsResult,
+                                            Delay = StepDelay,
                                         };
                                         break;
                                 }
@@ -1428,32 +1423,32 @@ namespace G90Pro.MainTab
                             {
                                 Item++;
 
-                                byte GetTips;
-                                int GetX = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
-                                int temp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
-                                int temp2 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                int GetY = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
+                                byte HighByte;
+                                int XLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 1]);
+                                int XHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
+                                int YLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                int YHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 4]);
 
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 6]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 7]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 6]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 7]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 // X is little-endian at offsets +1 (low) and +2 (high).
-                                int Point_x = (temp1 << 8) + GetX;
-                                GetTips = Convert.ToByte(myMouseMacroData[CodeIndex + 2]);
+                                int Point_x = (XHigh << 8) + XLow;
+                                HighByte = Convert.ToByte(myMouseMacroData[CodeIndex + 2]);
                                 // If bit 7 of the high byte is set, the 16-bit value is read as
                                 // two's complement: low 0xF6, high 0xFF gives 0xFFF6 = 65526, and
                                 // 65526 - 65536 = -10.
-                                if ((GetTips & 0x80) != 0)
+                                if ((HighByte & 0x80) != 0)
                                 {
                                     Point_x = -1 * (0x10000 - Point_x);
                                 }
 
                                 // Y is little-endian at +3 (low) and +4 (high). Offset +5 is not
                                 // read, and the delay sits at +6 and +7.
-                                int Point_Y = (GetY << 8) + temp2;
-                                GetTips = Convert.ToByte(myMouseMacroData[CodeIndex + 4]);
-                                if ((GetTips & 0x80) != 0)
+                                int Point_Y = (YHigh << 8) + YLow;
+                                HighByte = Convert.ToByte(myMouseMacroData[CodeIndex + 4]);
+                                if ((HighByte & 0x80) != 0)
                                 {
                                     Point_Y = -1 * (0x10000 - Point_Y);
                                 }
@@ -1466,7 +1461,7 @@ namespace G90Pro.MainTab
                                     MyContent = MyContent,
                                     EventType = 6,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                     PointX = Point_x,
                                     PointY = Point_Y,
                                 };
@@ -1480,9 +1475,9 @@ namespace G90Pro.MainTab
 
                                 // Wheel records have their delay at +2 and +3. Offset +1 is not
                                 // read.
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 item = new LayerItem
                                 {
@@ -1491,7 +1486,7 @@ namespace G90Pro.MainTab
                                     MyContent = MyXml.liCurrentLan[8],
                                     EventType = 8,
                                     Num = Item,
-                                    Delay = TipsResult,
+                                    Delay = StepDelay,
                                 };
                             }
                             CodeIndex = CodeIndex + 4;
@@ -1500,9 +1495,9 @@ namespace G90Pro.MainTab
                         case 9:
                             {
                                 Item++;
-                                TipsTemp = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
-                                TipsTemp1 = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
-                                TipsResult = (TipsTemp << 8) + TipsTemp1;
+                                DelayHigh = Convert.ToInt16(myMouseMacroData[CodeIndex + 2]);
+                                DelayLow = Convert.ToInt16(myMouseMacroData[CodeIndex + 3]);
+                                StepDelay = (DelayHigh << 8) + DelayLow;
 
                                 item = new LayerItem
                                 {
@@ -1511,7 +1506,7 @@ namespace G90Pro.MainTab
                                     MyContent = MyXml.liCurrentLan[9],
                                     EventType = 9,
                                     Num = Item,
-                                    Delay = TipsResult
+                                    Delay = StepDelay
                                 };
                             }
                             CodeIndex = CodeIndex + 4;
@@ -1523,7 +1518,7 @@ namespace G90Pro.MainTab
                     }
 
                     // Temp takes the first non-zero delay. If any later step differs from it,
-                    // YesNo marks the macro as timed. For example, delays 50, 50, 50 give fixed
+                    // IsTimed marks the macro as timed. For example, delays 50, 50, 50 give fixed
                     // mode with 50 ms, while 50 and 120 give timed mode.
                     if (Temp == 0)
                     {
@@ -1532,7 +1527,7 @@ namespace G90Pro.MainTab
                     else
                     {
                         if (item.Delay != Temp)
-                            YesNo = true;
+                            IsTimed = true;
                         else
                             Temp = item.Delay;
                     }
@@ -1541,7 +1536,7 @@ namespace G90Pro.MainTab
                 }
                 // Setting IsChecked raises Checked or Unchecked. CheckDelay then writes this mode
                 // into the selected macro's DelayType.
-                MacroDelay.IsChecked = YesNo;
+                MacroDelay.IsChecked = IsTimed;
                 if (MacroLayers.Count > 0)
                     btnOut.IsEnabled = true;
 
@@ -1619,7 +1614,6 @@ namespace G90Pro.MainTab
             if (e.Device.Target is Grid && IsEditMacroName == false)
             {
                 TempMacroName = MyMacroNameList.SelectedItem as Macro;
-                BrivoLor.imageButton TempBtn = (BrivoLor.imageButton)((e.Device.Target as System.Windows.Controls.Grid)).FindName("btnMacroNameEdit");
                 if (TempMacroName != null)
                 {
                     btnStop_PreviewMouseLeftButtonUp(null, null);
