@@ -93,7 +93,7 @@ namespace G90Pro.子界面
             else
             {
                 int dtime = FileIO.GetDoubleClickTime();
-                DoubleClick = ((int)dtime - 200) / 70;
+                DoubleClick = (dtime - 200) / 70;
             }
             // Here the entity holds the slider step. SetDoubleClick later overwrites it with
             // milliseconds.
@@ -125,8 +125,8 @@ namespace G90Pro.子界面
         {
             // This is the inverse of the load formula: step 0 gives 200 ms, 5 gives 550 ms and 10
             // gives 900 ms.
-            int newtime = (int)DoubleClick * 70 + 200;
-            myDriveren.DoubleClick = (int)newtime;
+            int newtime = DoubleClick * 70 + 200;
+            myDriveren.DoubleClick = newtime;
             OutBuffClass.DoubleClickSetting(newtime);
         }
 

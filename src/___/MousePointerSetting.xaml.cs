@@ -63,7 +63,7 @@ namespace G90Pro.子界面
             DataTable dt = SQLManage.SelectData(myDriveren, SQLManage.SaveType.MousePoint, MainWindow.CurrentProfile);
             if (dt != null)
             {
-                slider1.Value = (double)Convert.ToInt16(dt.Rows[0][0]);
+                slider1.Value = Convert.ToInt16(dt.Rows[0][0]);
                 MousePointaccuracy = Convert.ToInt16(dt.Rows[0][1]);
             }
             else

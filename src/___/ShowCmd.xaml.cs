@@ -92,7 +92,7 @@ namespace G90Pro.子界面
             TextBlock temp = sender as TextBlock;
             temp.IsEnabled = false;
             // Each header's Tag is the index of its page in MyCmd.
-            MyCmd.SelectedIndex = (short)Convert.ToInt16(temp.Tag);
+            MyCmd.SelectedIndex = Convert.ToInt16(temp.Tag);
             switch (MyCmd.SelectedIndex)
             {
                 case 0:
