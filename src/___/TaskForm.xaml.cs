@@ -39,7 +39,7 @@ namespace G90Pro.子界面
 
         public DispatcherTimer Showtimer = new DispatcherTimer();
         public DispatcherTimer Hidtimer = new DispatcherTimer();
-        public DispatcherTimer timer2 = new DispatcherTimer();
+        public DispatcherTimer Staytimer = new DispatcherTimer();
 
         public TaskForm(TaskEntity _taskEntity)
         {
@@ -87,13 +87,13 @@ namespace G90Pro.子界面
         public void Start()
         {
             Showtimer.Interval = TimeSpan.FromMilliseconds(273);
-            Showtimer.Tick += dispatcherTimer_Tick;
+            Showtimer.Tick += ShowdispatcherTimer_Tick;
 
             Hidtimer.Interval = TimeSpan.FromMilliseconds(273);
             Hidtimer.Tick += HiddispatcherTimer_Tick;
 
-            timer2.Interval = TimeSpan.FromMilliseconds(5000);
-            timer2.Tick += dispatcherTimer_Tick2;
+            Staytimer.Interval = TimeSpan.FromMilliseconds(5000);
+            Staytimer.Tick += StaydispatcherTimer_Tick;
 
             // The window starts right-aligned just below the primary screen. StopTop puts its
             // bottom edge at the bottom of the work area, for example a height of 1040 and a
@@ -110,11 +110,11 @@ namespace G90Pro.子界面
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void dispatcherTimer_Tick(object sender, EventArgs e)
+        private void ShowdispatcherTimer_Tick(object sender, EventArgs e)
         {
 
             // The loop runs until StopTop within one tick, so the window arrives in the first
-            // tick. The 5 s hold in timer2 then starts.
+            // tick. The 5 s hold in Staytimer then starts.
             while (Showtimer.IsEnabled)
             {
                 if (Top > StopTop)
@@ -124,7 +124,7 @@ namespace G90Pro.子界面
                 else
                 {
                     Showtimer.Stop();
-                    timer2.Start();
+                    Staytimer.Start();
                     return;
                 }
             }
@@ -160,11 +160,11 @@ namespace G90Pro.子界面
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void dispatcherTimer_Tick2(object sender, EventArgs e)
+        private void StaydispatcherTimer_Tick(object sender, EventArgs e)
         {
             // This is a one-shot timer. If the cursor is over the window, it stays up until
             // uc_MouseLeave starts another 5 s wait.
-            timer2.Stop();
+            Staytimer.Stop();
             IfPoint();
         }
 
@@ -196,7 +196,7 @@ namespace G90Pro.子界面
 
         private void uc_MouseLeave(object sender, MouseEventArgs e)
         {
-            timer2.Start();
+            Staytimer.Start();
         }
     }
 }
