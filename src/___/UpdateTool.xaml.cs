@@ -114,16 +114,16 @@ namespace G90Pro.子界面
             {
 
                 // The version text is built digit by digit. For example, 0x12 is shown as V1.2.
-                string s3 = MainWindow.MyHID.FWver.ToString("X2");
-                char[] cs3 = s3.ToCharArray();
-                s3 = string.Empty;
-                foreach (char c in cs3)
+                string verText = MainWindow.MyHID.FWver.ToString("X2");
+                char[] verDigits = verText.ToCharArray();
+                verText = string.Empty;
+                foreach (char c in verDigits)
                 {
-                    s3 = s3 + c.ToString() + " ";
+                    verText = verText + c.ToString() + " ";
                 }
-                string ss = s3.Trim().Replace(' ', '.');
+                string version = verText.Trim().Replace(' ', '.');
 
-                txtVer.Text = "当前固件版本:V" + ss;
+                txtVer.Text = "当前固件版本:V" + version;
             }
         }
     }
