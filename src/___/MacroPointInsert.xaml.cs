@@ -116,7 +116,7 @@ namespace G90Pro.子界面
             // If any of the three boxes is empty or not a whole number, such as "-" or "5-3", the
             // click does nothing and the dialog stays open.
             // X is read from txtKey, because in mode 0 that box holds the X coordinate.
-            if (int.TryParse(txtDelay.Text, out int webTime)
+            if (int.TryParse(txtDelay.Text, out int delay)
                 && int.TryParse(txtKey.Text, out PointX)
                 && int.TryParse(txtY.Text, out PointY))
             {
@@ -135,7 +135,7 @@ namespace G90Pro.子界面
                     PointX = PointX,
                     PointY = PointY,
                     Num = Number,
-                    Delay = webTime
+                    Delay = delay
                 };
                 // The dialog stays open after the event is raised, so several points can be added
                 // in a row, each with the next Num.
