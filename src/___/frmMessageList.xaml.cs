@@ -20,7 +20,7 @@ namespace G90Pro.子界面
             // This fills the list with 20 fixed sample devices. Only the index in Name and
             // Manufacturer tells them apart.
             int count = 20;
-            List<Device> lsitDevice = new List<Device>();
+            List<Device> listDevice = new List<Device>();
             for (int i = 0; i < count; i++)
             {
                 Device device = new Device()
@@ -34,10 +34,10 @@ namespace G90Pro.子界面
                     SerialNumber = "0123456789",
                     IsRoot = true
                 };
-                lsitDevice.Add(device);
+                listDevice.Add(device);
             }
             // The list's GridView shows one column for each member set here.
-            gridList.ItemsSource = lsitDevice;
+            gridList.ItemsSource = listDevice;
         }
 
         private void btnClose_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
