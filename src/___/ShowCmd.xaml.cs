@@ -239,10 +239,10 @@ namespace G90Pro.子界面
         public void SendGameMacro()
         {
             // Byte1 must equal a MacroID in GameMacroList.
-            var temp = MainTab.Game.GameMacroList.ToList().Find(var => var.MacroID == Byte1);
+            var gameMacro = MainTab.Game.GameMacroList.ToList().Find(var => var.MacroID == Byte1);
             OutBuffClass.IsGameMacro = true;
 
-            temp.BindKey(_MyKey);
+            gameMacro.BindKey(_MyKey);
             _MyKey.KeyID = 201;
         }
 
