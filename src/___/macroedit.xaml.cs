@@ -99,11 +99,11 @@ namespace G90Pro.子界面
         /// </summary>
         public void InitKey()
         {
-            List<string> action = new List<string>();
-            action.Add(MyXml.liCurrentLan[151]);
-            action.Add(MyXml.liCurrentLan[0]);
-            action.Add(MyXml.liCurrentLan[149]);    
-            cmdType.ItemsSource =action;
+            List<string> typeNames = new List<string>();
+            typeNames.Add(MyXml.liCurrentLan[151]);
+            typeNames.Add(MyXml.liCurrentLan[0]);
+            typeNames.Add(MyXml.liCurrentLan[149]);    
+            cmdType.ItemsSource =typeNames;
 
         }
 
