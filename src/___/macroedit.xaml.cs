@@ -287,8 +287,6 @@ namespace G90Pro.子界面
         private void txtDelay_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
 
-            TextBox textbox = sender as TextBox;
-
             if (e.Text.Length > 0)
             {
                 // Any non-digit, including a minus sign, rejects the whole input, so delays cannot
@@ -323,8 +321,6 @@ namespace G90Pro.子界面
             // filter typed input. Those modes allow a minus sign for coordinates.
             if (cmdType.SelectedIndex > 0)
             {
-                TextBox textbox = sender as TextBox;
-
                 if (e.Text.Length > 0)
                 {
                     Regex re = new Regex("[^-0-9]+");
@@ -372,8 +368,6 @@ namespace G90Pro.子界面
 
         private void txtY_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-
-            TextBox textbox = sender as TextBox;
 
             if (e.Text.Length > 0)
             {
