@@ -124,14 +124,13 @@ namespace G90Pro.子界面
                 // then 2, and so on.
                 Number++;
                 // The step is always tagged 6, whatever the EventType field holds.
-                int Eventtype = 6;
                 string strEvent = MyXml.liCurrentLan[149]
                     + " , X:" + PointX + " , Y:" + PointY;
                 MyEditEntity = new LayerItem()
                 {
                     Content = strEvent,
                     MyContent = strEvent,
-                    EventType = Eventtype,
+                    EventType = 6,
                     PointX = PointX,
                     PointY = PointY,
                     Num = Number,
@@ -174,7 +173,6 @@ namespace G90Pro.子界面
         }
         private void txtDelay_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            TextBox tb = sender as TextBox;
             if (e.Text.Length > 0)
             {
                 // The delay accepts digits only, so it cannot hold a minus sign.
@@ -185,7 +183,6 @@ namespace G90Pro.子界面
 
         private void txtY_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            TextBox tb = sender as TextBox;
             if (e.Text.Length > 0)
             {
                 // Y also accepts '-', so negative coordinates can be entered.
@@ -204,7 +201,6 @@ namespace G90Pro.子界面
             // This filter applies in every mode; in mode 0, the only one, txtKey holds X.
             if (cmdType.SelectedIndex >= 0)
             {
-                TextBox tb = sender as TextBox;
                 if (e.Text.Length > 0)
                 {
                     System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("[^-0-9]+");

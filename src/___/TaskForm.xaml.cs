@@ -180,8 +180,7 @@ namespace G90Pro.子界面
             System.Windows.DpiScale dpi = System.Windows.Media.VisualTreeHelper.GetDpi(this);
             p2.X = p.X / dpi.DpiScaleX;
             p2.Y = p.Y / dpi.DpiScaleY;
-            var restoreBounds = RestoreBounds;
-            if (!restoreBounds.Contains(p2))
+            if (!RestoreBounds.Contains(p2))
             {
                 Hidtimer.Start();
             }
