@@ -92,7 +92,7 @@ namespace G90Pro.子界面
             TextBlock temp = sender as TextBlock;
             temp.IsEnabled = false;
             // Each header's Tag is the index of its page in MyCmd.
-            MyCmd.SelectedIndex = (short)Convert.ToInt16(temp.Tag);
+            MyCmd.SelectedIndex = Convert.ToInt16(temp.Tag);
             switch (MyCmd.SelectedIndex)
             {
                 case 0:
@@ -239,10 +239,10 @@ namespace G90Pro.子界面
         public void SendGameMacro()
         {
             // Byte1 must equal a MacroID in GameMacroList.
-            var temp = MainTab.Game.GameMacroList.ToList().Find(var => var.MacroID == Byte1);
+            var gameMacro = MainTab.Game.GameMacroList.ToList().Find(var => var.MacroID == Byte1);
             OutBuffClass.IsGameMacro = true;
 
-            temp.BindKey(_MyKey);
+            gameMacro.BindKey(_MyKey);
             _MyKey.KeyID = 201;
         }
 

@@ -99,11 +99,11 @@ namespace G90Pro.子界面
         /// </summary>
         public void InitKey()
         {
-            List<string> action = new List<string>();
-            action.Add(MyXml.liCurrentLan[151]);
-            action.Add(MyXml.liCurrentLan[0]);
-            action.Add(MyXml.liCurrentLan[149]);    
-            cmdType.ItemsSource =action;
+            List<string> typeNames = new List<string>();
+            typeNames.Add(MyXml.liCurrentLan[151]);
+            typeNames.Add(MyXml.liCurrentLan[0]);
+            typeNames.Add(MyXml.liCurrentLan[149]);    
+            cmdType.ItemsSource =typeNames;
 
         }
 
@@ -287,8 +287,6 @@ namespace G90Pro.子界面
         private void txtDelay_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
 
-            TextBox textbox = sender as TextBox;
-
             if (e.Text.Length > 0)
             {
                 // Any non-digit, including a minus sign, rejects the whole input, so delays cannot
@@ -323,8 +321,6 @@ namespace G90Pro.子界面
             // filter typed input. Those modes allow a minus sign for coordinates.
             if (cmdType.SelectedIndex > 0)
             {
-                TextBox textbox = sender as TextBox;
-
                 if (e.Text.Length > 0)
                 {
                     Regex re = new Regex("[^-0-9]+");
@@ -372,8 +368,6 @@ namespace G90Pro.子界面
 
         private void txtY_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-
-            TextBox textbox = sender as TextBox;
 
             if (e.Text.Length > 0)
             {
