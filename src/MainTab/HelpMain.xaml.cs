@@ -69,16 +69,16 @@ namespace G90Pro.MainTab
             string TempFileName = string.Empty;
             // Plain concatenation, not Path.Combine, so the name must carry its own leading
             // separator, as HelpPdf does.
-            string TmpPath1 = ((MainWindow)System.Windows.Application.Current.MainWindow).Myxml.UserHelpFileFolderDir + HelpFileName;
-            string TmpPath2 = ((MainWindow)System.Windows.Application.Current.MainWindow).Myxml.HelpFileFolderDir + HelpFileName;
+            string UserHelpPath = ((MainWindow)System.Windows.Application.Current.MainWindow).Myxml.UserHelpFileFolderDir + HelpFileName;
+            string HelpPath = ((MainWindow)System.Windows.Application.Current.MainWindow).Myxml.HelpFileFolderDir + HelpFileName;
             // User folder first, so a copy there overrides the default.
-            if(File.Exists(TmpPath1))
+            if(File.Exists(UserHelpPath))
             {
-                TempFileName = TmpPath1;
+                TempFileName = UserHelpPath;
             }
-            else if(File.Exists(TmpPath2))
+            else if(File.Exists(HelpPath))
             {
-                TempFileName = TmpPath2;
+                TempFileName = HelpPath;
             }
             return TempFileName;
         }

@@ -30,7 +30,7 @@ namespace G90Pro.MainTab
 
         public int ComDelayTime;
         public LayerItem TempLayerItem;
-        private DateTime CurrentDelay;
+        private DateTime LastStepTime;
         public Macro TempMacroName;
         public Macro Copy;
         public BrivoLor.imageButton TempImgbuttonEdit;
@@ -282,8 +282,8 @@ namespace G90Pro.MainTab
             }
             else
             {
-                int k1 = MacroName.IndexOf("_Copy");
-            NewMacroName = MacroName.Substring(0, k1)+ "_Copy_";
+                int copyIndex = MacroName.IndexOf("_Copy");
+            NewMacroName = MacroName.Substring(0, copyIndex)+ "_Copy_";
             }
             for (int i = 1; i <= 100; i++)
             {
@@ -535,7 +535,7 @@ namespace G90Pro.MainTab
         {
             if (TempLayerItem == null)
             {
-                CurrentDelay = DateTime.Now;
+                LastStepTime = DateTime.Now;
                 TempLayerItem = item;
             }
             else
@@ -543,13 +543,13 @@ namespace G90Pro.MainTab
                 // In timed mode, ticks are converted to whole milliseconds: 1,200,000 ticks /
                 // 10,000 = 120 ms. Otherwise every step gets the fixed value from comDelay.
                 if (MacroDelay.IsChecked.GetValueOrDefault() == true)
-                    TempLayerItem.Delay = (int)((DateTime.Now.Ticks - CurrentDelay.Ticks) / TimeSpan.TicksPerMillisecond);
+                    TempLayerItem.Delay = (int)((DateTime.Now.Ticks - LastStepTime.Ticks) / TimeSpan.TicksPerMillisecond);
                 else
                     TempLayerItem.Delay = ComDelayTime;
 
                 TempLayerItem = item;
 
-                CurrentDelay = DateTime.Now;
+                LastStepTime = DateTime.Now;
             }
         }
 
