@@ -146,8 +146,8 @@ namespace G90Pro
             MyHID.Mousedown_event -= userMacro.myOutBuff.DownMacro;
             MyHID.Mousedown_event += userMacro.myOutBuff.DownMacro;
 
-            MyHID.MouseDataList_event -= userMacro.MacroDataListBend;
-            MyHID.MouseDataList_event += userMacro.MacroDataListBend;
+            MyHID.MouseDataList_event -= userMacro.MacroDataListBind;
+            MyHID.MouseDataList_event += userMacro.MacroDataListBind;
 
             MyHID.MouseLightSwitch_event += new HIDCommonClass.MouseLightSwitch(MyHID_MouseLightSwitch_event);
 

@@ -538,7 +538,7 @@ namespace G90Pro.Cmd
 
                     imported = true;
                     // Called only after all layers have been added to MacroMain.MacroLayers.
-                    MacroMain.MacroDataListBendXml();
+                    MacroMain.MacroDataListBindXml();
 
                     // Blocks the calling thread for one second, and only after a successful
                     // import.

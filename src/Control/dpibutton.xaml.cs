@@ -20,7 +20,7 @@ namespace G90Pro.Control
             // Together with the KeyDown restart, conversion runs one second after the last key
             // press.
             timer.Interval = TimeSpan.FromMilliseconds(1000);
-            timer.Tick += new EventHandler(myEventHandler);
+            timer.Tick += new EventHandler(timer_Tick);
         }
         //定义一个定时器
         public System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer();
@@ -118,7 +118,7 @@ namespace G90Pro.Control
                 if (DPIValue_Event != null) DPIValue_Event(pressNumber.ToString(), this.Tag.ToString());
             }
         }
-        public void myEventHandler(object sender, EventArgs e)
+        public void timer_Tick(object sender, EventArgs e)
         {
             ConventNumber();
             // Stopping here makes each countdown fire once.

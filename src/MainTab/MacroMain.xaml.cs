@@ -603,7 +603,7 @@ namespace G90Pro.MainTab
                     CompDelay(item);
                     MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                 }
-                ItemBend();
+                ItemBind();
             }
         }
 
@@ -642,7 +642,7 @@ namespace G90Pro.MainTab
                     CompDelay(item);
                     MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                 }
-                ItemBend();
+                ItemBind();
             }
         }
 
@@ -719,7 +719,7 @@ namespace G90Pro.MainTab
                             MacroLayers.Add(item);
                             MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                         }
-                        ItemBend();
+                        ItemBind();
                     }
                     break;
             }
@@ -730,7 +730,7 @@ namespace G90Pro.MainTab
         /// Counts one more step and scrolls to the end, even when the step was inserted in the
         /// middle.
         /// </summary>
-        public void ItemBend()
+        public void ItemBind()
         {
             progressBarCount.Value += 1;
             MyMacroDataList.ItemsSource = MacroLayers;
@@ -1205,7 +1205,7 @@ namespace G90Pro.MainTab
         /// arrives while a name is being edited, is ignored. It re-enables the add, copy and delete
         /// buttons that were disabled while a copy was pending.
         /// </summary>
-        public void MacroDataListBend(ArrayList myMouseMacroData)
+        public void MacroDataListBind(ArrayList myMouseMacroData)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
@@ -1227,7 +1227,7 @@ namespace G90Pro.MainTab
         /// <summary>
         /// MacroLayers must hold at least one step, because the last item is read by index.
         /// </summary>
-        public void MacroDataListBendXml()
+        public void MacroDataListBindXml()
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
@@ -1601,7 +1601,7 @@ namespace G90Pro.MainTab
                     MacroLayers.Add(item);
                     MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                 }
-                ItemBend();
+                ItemBind();
             }
         }
 
@@ -1775,7 +1775,7 @@ namespace G90Pro.MainTab
         private void Point_InsertPoint_event(LayerItem MyEditEntity)
         {
             MacroLayers.Add(MyEditEntity);
-            ItemBend();
+            ItemBind();
         }
     }
 }
